@@ -1,0 +1,20 @@
+public class ReceiveTask
+{
+	public int code
+	{
+		get;
+		set;
+	}
+
+	public TaskDatas data
+	{
+		get;
+		set;
+	}
+
+	public int id
+	{
+		get;
+		set;
+	}
+}

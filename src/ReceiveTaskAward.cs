@@ -1,0 +1,20 @@
+public class ReceiveTaskAward
+{
+	public int code
+	{
+		get;
+		set;
+	}
+
+	public TaskAward data
+	{
+		get;
+		set;
+	}
+
+	public int id
+	{
+		get;
+		set;
+	}
+}

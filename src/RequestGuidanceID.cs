@@ -1,0 +1,20 @@
+public class RequestGuidanceID
+{
+	public int id
+	{
+		get;
+		set;
+	}
+
+	public GuidanceID data
+	{
+		get;
+		set;
+	}
+
+	public string ver
+	{
+		get;
+		set;
+	}
+}
