@@ -1034,7 +1034,7 @@ public class CanteenPage : UIPage
                                 view.toolBtn.Context.activeSelf = true;
                                 (view.business.Context as HImage).Sprite = ElementAsset.FindSprite("pictures.unity3d", "oc", "oc_0");
                             }
-                            TaskManagger.Instance.StartGuideTask(taskTable.guide);
+                            TaskManagger.Instance.StartGuideTask(taskTable.guide, false);
                         }
 
 
@@ -1474,8 +1474,8 @@ public class CanteenPage : UIPage
                     }
 
                     Vector2 p = Vector3.zero;
-                    p.x = furnitureWarehouses[i].x;
-                    p.y = furnitureWarehouses[i].y;
+                    p.x = (float)furnitureWarehouses[i].x;
+                    p.y = (float)furnitureWarehouses[i].y;
                     item.transform.rotation = Quaternion.identity;
                     item.transform.position = p;
                     //设置数据

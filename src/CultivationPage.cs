@@ -470,8 +470,8 @@ public class CultivationPage : UIPage
                     }
 
                     Vector2 pos = Vector2.zero;
-                    pos.x = FurnitureWarehouseDatas[i].x;
-                    pos.y = FurnitureWarehouseDatas[i].y;
+                    pos.x = (float)FurnitureWarehouseDatas[i].x;
+                    pos.y = (float)FurnitureWarehouseDatas[i].y;
                     
                     buildObject.transform.rotation = Quaternion.identity;
                     buildObject.transform.position = pos;
@@ -672,11 +672,11 @@ public class CultivationPage : UIPage
                 InitLevel();
                 break;
             case "refreshUIaccountData":
-                var temp=dat as UserInfo.AccountData;
+                { var temp=dat as UserInfo.AccountData;
                 view.goldText.Text = temp.gold.ToString();
                 view.diamondText.Text = temp.diamond.ToString();
                 view.vitText.Text = $"{(temp.spirit > 1000 ? $"{(temp.spirit / 1000f).ToString("F1")}k" : $"{temp.spirit}")}/999";
-              
+                }
                 break;
             case "TipWindow":
                 TipWindow tip = new TipWindow();

@@ -600,7 +600,7 @@ public class CultivationWindow : PopWindow
                 // z is changed only after the object has been positioned, so the object keeps the
                 // z passed in and only the camera target moves to -120.
                 vector.z = -120;
-                CameraManager.MainCameraMove(Camera.main.transform.position, vector, 0.5f);
+                CameraManager.MainCameraMove(Camera.main.transform.position, vector, 0.5f, null);
             }
             SceneInteractive.isByn = true;
             SceneInteractive.SelectItem(go.transform);

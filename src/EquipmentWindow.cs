@@ -195,7 +195,7 @@ public class EquipmentWindow : PopWindow
 
     void InitLevel()
     {
-        AccountData data = UserInfo.Instance.userData.data.accountData;
+        UserInfo.AccountData data = UserInfo.Instance.userData.data.accountData;
         view.lv.Text = data.level.ToString();
         view.lvexp.Text = string.Format("Exp: {0}/{1}", data.exp, data.totalExp);
         view.lvprogress.FillAmount = data.exp / data.totalExp;

@@ -1275,7 +1275,7 @@ public class FightWindow : PopWindow
             {
                 color = huqiang.Extand.ToColor(0x7AFE14FFu);
             }
-            float hp = speedList[j].rate;
+            float hp = (float)speedList[j].rate;
             switch (j)
             {
                 case 5:

@@ -4,7 +4,7 @@ using huqiang.Data;
 using huqiang;
 using huqiang.UIEvent;
 using UnityEngine;
-using huqiang.Extand;
+using ColorExtand = huqiang.Extand;
 
 /// <summary>
 /// 引导新手类

@@ -21,6 +21,7 @@ public class MainScript: MonoBehaviour {
     Text prog;
     Image progImg;
     public Font[] fonts;
+    public string kcpHost = "192.168.0.103";
     static MainScript instance;
     public static MainScript Instance {
         get { return instance; }
@@ -72,7 +73,7 @@ public class MainScript: MonoBehaviour {
         // with the per-frame network dispatch.
         DontDestroyOnLoad(gameObject);
 
-        KcpDataControll.Instance.Connection("192.168.0.103", 8899);
+        KcpDataControll.Instance.Connection(kcpHost, 8899);
         KcpDataControll.Instance.OpenLog();
 
         BGMAudioManager.Initial(transform);

@@ -3,6 +3,7 @@ using UnityEngine;
 
 public class TaskManagger
 {
+    public static class Tak_Enum { public const int peacePreview = 801; } // 引导ID: the fight guide (801) scales FightPreviewWindow
     /// <summary>
     /// Created on first access. There is no locking, so it assumes use from Unity's main thread
     /// only.

@@ -7,6 +7,7 @@ using System;
 using UnityEngine;
 using LitJson;
 using UnityEngine.UI;
+using Data = huqiang.Data;
 
 /// <summary>
 /// Pop-up grid of warehouse items, four slots per scroll row, with a capacity bar and a button that

@@ -1088,6 +1088,7 @@ public enum ErrorCode
     /// 本日购买已达上限
     /// </summary>
     SUM_BUY_DA=4096,
+    TASK_AWARD_ERROR = 4097,
     /// <summary>
     /// 没有邮件 或着 不是你的邮件
     /// </summary>
@@ -1728,6 +1729,7 @@ public static class CultivationCmd
     public const int RE_BUY = 10011;
 }
 
+#if false // CustomerState is declared in Customer.cs
 /// <summary>
 /// No explicit values, so None is 0 and Pay is 10. Inserting a state in the middle shifts the
 /// number of every state after it.
@@ -1749,6 +1751,7 @@ public enum CustomerState
     Eat, //吃饭
     Pay, //支付
 }
+#endif
 
 /// <summary>
 /// By the member comments, values 1 to 6 are half-screen events and 7 to 12 are rewarded-video

@@ -1,0 +1,148 @@
+// The start: plays the part of Unity's player. It builds the first scene's few objects that
+// MainScript and the scene's other scripts need, points the game's servers at this machine, runs
+// the Unity stand-in's frame loop and reads typed commands in place of the screen and touch:
+//   tree | click PATH | input PATH TEXT | tap NAME [SECONDS] | wait SECONDS | quit
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Threading;
+using huqiang;
+using huqiang.Core.HGUI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Program
+    {
+        public const float FrameTime = 1f / 30f;
+
+        public static void Main(string[] args)
+        {
+            Boot();
+            var lines = new BlockingCollection<string>();
+            var reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null) lines.Add(line);
+                lines.CompleteAdding();
+            }) { IsBackground = true };
+            reader.Start();
+            Frames(0.5f);
+            while (true)
+            {
+                if (lines.TryTake(out string cmd, (int)(FrameTime * 1000)))
+                {
+                    if (!Command(cmd)) break;
+                }
+                else if (lines.IsCompleted) break;
+                else Frames(FrameTime);
+            }
+            Engine.Quit();
+        }
+
+        /// <summary>The boot scene: MainScript with its serialized fields, ResolvingCSV, GlobalDontDestroy.</summary>
+        public static void Boot(string serverHost = "127.0.0.1")
+        {
+            TcpScoketControll.Instance.host = serverHost;
+            Socket1.host = serverHost;
+            var csv = new GameObject("ResolvingCSV");
+            csv.AddComponent<ResolvingCSV>();
+            var global = new GameObject("GlobalDontDestroy");
+            global.SetActive(false);
+            foreach (var child in new[] { "TenEven", "selectMonster", "selectHalo", "hit" })
+                new GameObject(child).transform.SetParent(global.transform);
+            global.AddComponent<GlobalDontDestroy>();
+            global.SetActive(true);
+
+            var main = new GameObject("Main");
+            main.SetActive(false);
+            var script = main.AddComponent<MainScript>();
+            script.kcpHost = serverHost;
+            var bg = new GameObject("BG");
+            var progress = new GameObject("Progress");
+            progress.transform.SetParent(bg.transform);
+            var progText = new GameObject("Text");
+            progText.AddComponent<Text>();
+            progText.transform.SetParent(progress.transform);
+            var progImage = new GameObject("Image");
+            progImage.AddComponent<Image>();
+            progImage.transform.SetParent(progress.transform);
+            script.BG = bg;
+            script.text = new GameObject("text").AddComponent<Text>();
+            script.fonts = new[] { new Font("Arial") };
+            script.hGUIRender = new GameObject("HGUI").AddComponent<HGUIRender>();
+            main.SetActive(true);
+        }
+
+        /// <summary>Runs frames for the given game time, in real time, so that the network keeps up.</summary>
+        public static void Frames(float seconds)
+        {
+            for (float t = 0; t < seconds; t += FrameTime)
+            {
+                Engine.Frame(FrameTime);
+                Thread.Sleep((int)(FrameTime * 1000));
+            }
+        }
+
+        /// <summary>Carries out one typed command and prints what it did; false ends the program.</summary>
+        public static bool Command(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) return true;
+            string[] parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            Console.WriteLine("> " + line);
+            switch (parts[0])
+            {
+                case "quit":
+                    return false;
+                case "tree":
+                    Console.WriteLine(HGUIHost.Tree());
+                    break;
+                case "click":
+                    Report(HGUIHost.Click(arg), arg);
+                    Frames(FrameTime * 3);
+                    break;
+                case "input":
+                    string[] pi = arg.Split(' ', 2);
+                    Report(HGUIHost.Input(pi[0], pi.Length > 1 ? pi[1] : ""), pi[0]);
+                    Frames(FrameTime * 3);
+                    break;
+                case "tap":
+                    string[] pt = arg.Split(' ');
+                    Report(Tap(pt[0], pt.Length > 1 ? float.Parse(pt[1], CultureInfo.InvariantCulture) : 0), pt[0]);
+                    break;
+                case "wait":
+                    Frames(float.Parse(arg, CultureInfo.InvariantCulture));
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + parts[0] + " (tree, click PATH, input PATH TEXT, tap NAME [SECONDS], wait SECONDS, quit)");
+                    break;
+            }
+            return true;
+        }
+
+        static void Report(bool ok, string what)
+        {
+            if (!ok) Console.WriteLine("not found: " + what);
+        }
+
+        /// <summary>
+        /// A touch on a scene object: the object's screen point, in HGUI coordinates, pressed on the page's
+        /// full-screen gesture element, held for the given seconds (a long press), then released.
+        /// </summary>
+        public static bool Tap(string name, float seconds)
+        {
+            GameObject go = GameObject.Find(name);
+            if (go == null) return false;
+            Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position);
+            Vector3 hgui = HguiCoordinateToUgui.ToHgui(screen);
+            if (!HGUIHost.PointerDown("SceneInteractive", hgui)) return false;
+            Frames(Math.Max(seconds, FrameTime * 2));
+            HGUIHost.PointerUp("SceneInteractive", hgui, seconds < 0.5f);
+            Frames(FrameTime * 3);
+            return true;
+        }
+    }
+}
