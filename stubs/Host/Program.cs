@@ -46,6 +46,16 @@ namespace Host
         {
             TcpScoketControll.Instance.host = serverHost;
             Socket1.host = serverHost;
+            Engine.SceneLoaded = SceneObjects;
+            foreach (var type in new[] { typeof(BgMask), typeof(SceneBG) })
+            {
+                var backdrop = new GameObject(type.Name);
+                backdrop.SetActive(false);
+                backdrop.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Sprites/Default"));
+                backdrop.AddComponent(type);
+                backdrop.SetActive(true);
+                UnityEngine.Object.DontDestroyOnLoad(backdrop);
+            }
             var csv = new GameObject("ResolvingCSV");
             csv.AddComponent<ResolvingCSV>();
             var global = new GameObject("GlobalDontDestroy");
@@ -73,6 +83,18 @@ namespace Host
             script.fonts = new[] { new Font("Arial") };
             script.hGUIRender = new GameObject("HGUI").AddComponent<HGUIRender>();
             main.SetActive(true);
+        }
+
+        /// <summary>
+        /// Scenes are not written: this makes only the objects of a scene that the code looks up by name
+        /// (the canteen's light and its tutorial customer).
+        /// </summary>
+        static void SceneObjects(string scene)
+        {
+            if (scene != "Canteen") return;
+            new GameObject("Global Light 2D").AddComponent<UnityEngine.Experimental.Rendering.Universal.Light2D>();
+            var npc = UnityEngine.Object.Instantiate(huqiang.Data.ElementAsset.FindResource<GameObject>("prefabs.unity3d", "GuideNpc"));
+            npc.name = "GuideNpc";
         }
 
         /// <summary>Runs frames for the given game time, in real time, so that the network keeps up.</summary>

@@ -82,7 +82,7 @@ namespace huqiang.Data
 
         /// <summary>
         /// TextAsset: the file's text (null if missing). AudioClip: a clip with that name. Sprite: a blank sprite.
-        /// GameObject: the prefab built from its text file, or a bare object with SpriteRenderer and BoxCollider2D.
+        /// GameObject: the prefab built from its text file (null if there is none, as in Unity).
         /// </summary>
         public static T FindResource<T>(string bundle, string name) where T : class
         {
@@ -102,8 +102,8 @@ namespace huqiang.Data
             return r as T;
         }
 
-        static AudioClip MakeClip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
-        static Sprite Blank(string name)
+        internal static AudioClip MakeClip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
+        internal static Sprite Blank(string name)
         {
             var s = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
             s.name = name;
@@ -123,10 +123,8 @@ namespace huqiang.Data
             if (f != null) go = PrefabText.Build(File.ReadAllText(f, Encoding.UTF8), name, prefabHolder.transform);
             else
             {
-                go = new GameObject(name);
-                go.transform.SetParent(prefabHolder.transform);
-                go.AddComponent<SpriteRenderer>();
-                go.AddComponent<BoxCollider2D>();
+                Debug.LogWarning($"ElementAsset: prefab {bundle}/{name} not found");
+                return null;
             }
             huqiang.Core.HGUI.HGUIManager.prefabAssets[name] = go;
             return go;
@@ -163,6 +161,7 @@ namespace huqiang.Data
         {
             GameObject root = null;
             var stack = new List<GameObject>();
+            var refs = new List<(GameObject go, string key, string value)>();
             foreach (var raw in text.TrimStart('\uFEFF').Split('\n'))
             {
                 string line = raw.TrimEnd('\r', ' ', '\t');
@@ -182,7 +181,8 @@ namespace huqiang.Data
                 for (int i = 1; i < toks.Length; i++)
                 {
                     int eq = toks[i].IndexOf('=');
-                    if (eq > 0) Attr(go, toks[i].Substring(0, eq), toks[i].Substring(eq + 1));
+                    if (eq > 0 && toks[i].IndexOf('.') is int dot && dot > 0 && dot < eq) refs.Add((go, toks[i].Substring(0, eq), toks[i].Substring(eq + 1)));
+                    else if (eq > 0) Attr(go, toks[i].Substring(0, eq), toks[i].Substring(eq + 1));
                     else
                     {
                         var type = FindType(toks[i]);
@@ -191,11 +191,46 @@ namespace huqiang.Data
                     }
                 }
             }
+            if (root == null) return null;
+            foreach (var c in root.GetComponentsInChildren<Component>(true)) Serialized(c);
+            foreach (var (go, key, value) in refs) Reference(root, go, key, value);
             return root;
+        }
+
+        /// <summary>As a prefab deserialises: serialized array fields left unset are empty, not null.</summary>
+        static void Serialized(Component c)
+        {
+            foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (f.FieldType.IsArray && f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+                    f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+        }
+
+        /// <summary>
+        /// `Component.field=a|b/c` sets a serialized field to the objects at those paths under the root
+        /// (a Transform, a component of the field's element type, or an array of them), or to a number.
+        /// </summary>
+        static void Reference(GameObject root, GameObject go, string key, string value)
+        {
+            int dot = key.IndexOf('.');
+            var comp = go.GetComponent(FindType(key.Substring(0, dot)));
+            var f = comp?.GetType().GetField(key.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f == null) { Debug.LogWarning("prefab: no field " + key); return; }
+            Type el = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+            if (el.IsPrimitive) { f.SetValue(comp, Convert.ChangeType(value, el, System.Globalization.CultureInfo.InvariantCulture)); return; }
+            var found = value.Split('|').Select(path =>
+            {
+                Transform t = root.transform.Find(path);
+                return el == typeof(Transform) ? (object)t : el == typeof(GameObject) ? t?.gameObject : t?.GetComponent(el);
+            }).ToArray();
+            if (!f.FieldType.IsArray) { f.SetValue(comp, found[0]); return; }
+            var arr = Array.CreateInstance(el, found.Length);
+            for (int i = 0; i < found.Length; i++) arr.SetValue(found[i], i);
+            f.SetValue(comp, arr);
         }
 
         static void Attr(GameObject go, string key, string value)
         {
+            if (key == "sprite") { go.GetComponent<SpriteRenderer>().sprite = ElementAsset.Blank(value); return; }
             var p = value.Split(',').Select(s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
             Vector3 v = new Vector3(p[0], p.Length > 1 ? p[1] : 0, p.Length > 2 ? p[2] : 0);
             switch (key)
