@@ -45,6 +45,12 @@ namespace Host
         public static void Boot(string serverHost = "127.0.0.1")
         {
             TcpScoketControll.Instance.host = serverHost;
+            // PROGRAM_PORT moves the game server's port off 8090, so that several copies can run side by side.
+            if (int.TryParse(Environment.GetEnvironmentVariable("PROGRAM_PORT"), out int port))
+            {
+                typeof(TcpScoketControll).GetField("port", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(TcpScoketControll.Instance, port);
+                Socket1.port = port;
+            }
             Socket1.host = serverHost;
             Engine.SceneLoaded = SceneObjects;
             foreach (var type in new[] { typeof(BgMask), typeof(SceneBG) })

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using huqiang;
 using huqiang.Core.HGUI;
@@ -24,8 +23,7 @@ public sealed class GameFixture : IDisposable
         int port = FreePort(), udp = FreePort();
         new Thread(() => GameServer.Server.Main(new[] { "--port", port.ToString(), "--udp", udp.ToString() })) { IsBackground = true }.Start();
         for (int i = 0; i < 100 && !Listening(port); i++) Thread.Sleep(50);
-        typeof(TcpScoketControll).GetField("port", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(TcpScoketControll.Instance, port);
-        Socket1.port = port;
+        Environment.SetEnvironmentVariable("PROGRAM_PORT", port.ToString());
         Host.Program.Boot();
         Assert.True(Game.Until(() => HGUIHost.Find("startButton")?.activeSelf == true, 10), "StartPage shows its start button once connected");
     }
