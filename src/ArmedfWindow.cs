@@ -1352,13 +1352,6 @@ public class ArmedfWindow : PopWindow
         re.data = new RPetID();
         re.data.mid = Uplongani.id;          //精灵动物唯一id
         TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(re));
-        //精灵动物详情
-        RequestGET_MAGICAL_ANIMAL er = new RequestGET_MAGICAL_ANIMAL();
-        er.id = 1045;
-        er.ver = "0.01";
-        er.data = new RPetID();
-        er.data.mid = Uplongani.id;         //精灵动物唯一id
-        TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(er));
 
     }
     public override void Cmd(int cmd,object dat)

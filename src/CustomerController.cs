@@ -10,7 +10,8 @@ using UnityEngine.UI;
 /// The canteen's customers. The server names them (GET_CUSTOMER_DATA 1035 -> 2035); they arrive
 /// one by one on the street below the door, walk in while the restaurant is open, and are removed
 /// once they have walked off the street. While the restaurant is open and nobody is waiting,
-/// more are asked for every RequestInterval seconds. MainScript calls Update every frame.
+/// more are asked for every RequestInterval seconds (the first OpenDelay seconds after opening).
+/// MainScript calls Update every frame.
 /// </summary>
 public class CustomerController
 {
@@ -31,6 +32,7 @@ public class CustomerController
     public const int EatTimeConstId = 24;
     const float ArriveInterval = 2f;
     const float RequestInterval = 30f;
+    const float OpenDelay = 2f;
     const int MaxCustomers = 6;
     /// <summary>Customers appear this far left or right of the door, on the street at StreetY.</summary>
     const float StreetX = 12f;
@@ -49,6 +51,8 @@ public class CustomerController
     readonly System.Random random = new System.Random();
     float arriveTime;
     float requestTime = RequestInterval;
+    bool wasOpen;
+    float sinceRequest = float.MaxValue;
     int count;
 
     public void Init()
@@ -100,6 +104,13 @@ public class CustomerController
             Spawn(arrivals.Dequeue());
             arriveTime = ArriveInterval;
         }
+        // Opening the doors brings the first customers soon after, unless they were just asked for.
+        sinceRequest += dt;
+        if (IsOpen && !wasOpen && sinceRequest > OpenDelay * 2)
+        {
+            requestTime = Mathf.Min(requestTime, OpenDelay);
+        }
+        wasOpen = IsOpen;
         if (IsOpen && arrivals.Count == 0 && customers.Count < MaxCustomers)
         {
             requestTime -= dt;
@@ -114,6 +125,7 @@ public class CustomerController
     public void GetCustomer()
     {
         requestTime = RequestInterval;
+        sinceRequest = 0;
         RequestGET_CUSTOMER_DATA customer = new RequestGET_CUSTOMER_DATA();
         customer.id = 1035;
         customer.ver = "0.01";

@@ -111,8 +111,6 @@ public class FightPreviewWindow : PopWindow
             go_scene.data.sceneId = levelData.sceneId;
 
         TcpScoketControll.Instance.SendStringMessage(LitJson.JsonMapper.ToJson(go_scene));
-        Hide();
-        Dispose();
     }
 
     /// <summary>

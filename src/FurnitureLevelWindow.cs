@@ -266,6 +266,7 @@ public class FurnitureLevelWindow : PopWindow
 
                
                     SceneInteractive.CancelSelect();
+                    UIPage.CurrentPage.Cmd("toolbg", true);
                     Hide();
                     if (isDestory)
                     {

@@ -144,6 +144,9 @@ public class Socket1 : MonoBehaviour
             }
         }
         catch (Exception) { }
+        // The server closed the link: the next SendString connects again.
+        if (stream == s)
+            Close();
     }
 
     static bool ReadFull(NetworkStream s, byte[] b)

@@ -1,6 +1,7 @@
 // Stand-in for the game's server (not rebuilt): the TCP listener on 127.0.0.1:8090 with the client's
 // framing (int32 BE 255, int32 BE length, UTF-8 JSON), the UDP endpoint 8899 for the KCP client,
-// request dispatch to [Req(id)] handlers, per-connection sessions and the CSV tables reader.
+// request dispatch to [Req(id)] handlers, per-connection sessions (a connection with no login that names a
+// logged-in account id, the game's Socket1, acts for that player) and the CSV tables reader.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -88,10 +89,30 @@ namespace GameServer
             lock (Lock)
             {
                 if (!Routes.TryGetValue(id, out var h)) { s.Error(id + 1000, ErrNoCode); return; }
+                if (s.P == null && !Open.Contains(id) && (s.P = Named(req["data"])) != null) { s.Attached = true; Log("conn", $"#{s.No} attached to account {s.P.AccountId}"); }
                 if (s.P == null && !Open.Contains(id)) { s.Error(id + 1000, ErrOffline); return; }
                 try { h(s, req); }
                 catch (Exception e) { Log("!! " + id, e.GetType().Name + ": " + e.Message); s.Error(id + 1000, ErrData); }
             }
+        }
+
+        /// <summary>
+        /// The player that a request of a connection with no login names (account_id, accountId or target_account_id
+        /// anywhere in its data), if logged in on another live connection: the game's second connection (Socket1)
+        /// sends no login, only the account id (Socket1.GetID) in some requests.
+        /// </summary>
+        static Player Named(JsonData d)
+        {
+            if (d == null || !(d.IsObject || d.IsArray)) return null;
+            if (d.IsArray) { for (int i = 0; i < d.Count; i++) { var p = Named(d[i]); if (p != null) return p; } return null; }
+            foreach (var k in d.Keys)
+            {
+                var p = k == "account_id" || k == "accountId" || k == "target_account_id"
+                    ? Sessions.Where(x => x.Alive && !x.Attached && x.P != null && x.P.AccountId == ToInt(d[k])).Select(x => x.P).FirstOrDefault()
+                    : Named(d[k]);
+                if (p != null) return p;
+            }
+            return null;
         }
 
         public static int ToInt(JsonData d)
@@ -134,6 +155,8 @@ namespace GameServer
         readonly TcpClient client;
         readonly NetworkStream stream;
         public bool Alive = true;
+        /// <summary>Acts for the player by the account id its requests carry, without a login (Socket1).</summary>
+        public bool Attached;
 
         public Session(TcpClient c) { client = c; stream = c.GetStream(); No = Interlocked.Increment(ref count); }
 

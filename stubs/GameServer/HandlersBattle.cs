@@ -148,7 +148,7 @@ namespace GameServer
             {
                 var bench = f.Mine.FirstOrDefault(u => u.Id == targetId && u.Seat > 3 && !u.Dead);
                 var active = f.Battle.FirstOrDefault(u => u.Id == J.Int(d, "replaceId"));
-                if (bench == null || active == null) { s.Error(2028, 4077); return; }
+                if (bench == null || active == null) { Refuse(s, f, me, 4077); return; }
                 (bench.Seat, active.Seat) = (active.Seat, bench.Seat);
                 f.Current = null;
                 s.Send(2028, new { type = 2, runId = me.Id, skillPoint = f.SkillPoint, targetId, updateList = new List<object>(), dmgDataList = new List<object>() });
@@ -159,14 +159,14 @@ namespace GameServer
             }
             int skillId = J.Int(d, "skillId");
             var sk = Tables.Find("技能表.csv", "id", skillId);
-            if (sk == null || !me.Skills.Contains(skillId)) { s.Error(2028, E_SKILL); return; }
-            if (me.Cd.TryGetValue(skillId, out var cd) && cd > 0) { s.Error(2028, E_CD); return; }
-            if (Tables.Int(sk, "cost") > f.SkillPoint) { s.Error(2028, E_POINT); return; }
+            if (sk == null || !me.Skills.Contains(skillId)) { Refuse(s, f, me, E_SKILL); return; }
+            if (me.Cd.TryGetValue(skillId, out var cd) && cd > 0) { Refuse(s, f, me, E_CD); return; }
+            if (Tables.Int(sk, "cost") > f.SkillPoint) { Refuse(s, f, me, E_POINT); return; }
             int eff = Tables.Int(sk, "effectType");
             var target = eff == 4 ? f.Enemies.FirstOrDefault(u => u.Id == targetId && !u.Dead)
                 : eff == 1 ? (targetId == me.Id || targetId == 0 ? me : null)
                 : f.Battle.FirstOrDefault(u => u.Id == targetId && !u.Dead && (eff != 3 || u != me));
-            if (target == null) { s.Error(2028, E_TARGET); return; }
+            if (target == null) { Refuse(s, f, me, E_TARGET); return; }
             f.SkillPoint -= Tables.Int(sk, "cost");
             f.Current = null;
             var dmg = Act(f, me, target, sk);
@@ -174,6 +174,13 @@ namespace GameServer
                 updateList = (target == me ? new[] { Md(me) } : new[] { Md(me), Md(target) }).ToList(), dmgDataList = new[] { new { list = new[] { dmg } } }, speedList = Speeds(f) });
             if (Tables.Int(sk, "buffID") > 0 && !target.Dead) AddBuff(s, f, target, Tables.Int(sk, "buffID"), me.Id);
             if (!CheckEnd(s, p, f)) Advance(s, f);
+        }
+
+        /// <summary>A refused action: the error, then the same pet's turn again (the client has already ended it on its side).</summary>
+        static void Refuse(Session s, Fight f, Unit me, int code)
+        {
+            s.Error(2028, code);
+            s.Push(3007, new { runId = me.Id, skillPoint = f.SkillPoint, cds = Cds(me), speedList = Speeds(f) });
         }
 
         /// <summary>One skill use: damage from attack (or special attack) against defence, or a heal for a support skill.</summary>
@@ -236,14 +243,18 @@ namespace GameServer
                     if (CheckEnd(s, p, f)) return;
                     if (a.Dead) continue;
                 }
-                if (a.Mine)
+                if (a.Mine) f.SkillPoint = Math.Min(6, f.SkillPoint + 1);
+                // A pet with a skill it can pay for and that is off cooldown waits for the player (3007); otherwise it
+                // makes its basic attack (mType 2, which the client never lets the player tap) as a push like an enemy's.
+                if (a.Mine && a.Skills.Select(id => Tables.Find("技能表.csv", "id", id)).Any(k => k != null && Tables.Int(k, "mType") != 2
+                    && Tables.Int(k, "cost") <= f.SkillPoint && !(a.Cd.TryGetValue(Tables.Int(k, "id"), out var c) && c > 0)))
                 {
-                    f.SkillPoint = Math.Min(6, f.SkillPoint + 1);
                     f.Current = a;
                     s.Push(3007, new { runId = a.Id, skillPoint = f.SkillPoint, cds = Cds(a), speedList = Speeds(f) });
                     return;
                 }
-                var target = f.Battle.Where(u => !u.Dead).OrderBy(u => u.Hp).ThenBy(u => u.Seat).FirstOrDefault();
+                var target = a.Mine ? f.Enemies.Where(u => !u.Dead).OrderBy(u => u.Hp).ThenBy(u => u.Seat).FirstOrDefault()
+                    : f.Battle.Where(u => !u.Dead).OrderBy(u => u.Hp).ThenBy(u => u.Seat).FirstOrDefault();
                 if (target == null) { Finish(s, p, f, false); return; }
                 var sk = Tables.Find("技能表.csv", "id", a.Skills[0]) ?? new Dictionary<string, string> { ["id"] = "101", ["damagRate1"] = "1", ["effectType"] = "4" };
                 var dmg = Act(f, a, target, sk);

@@ -32,7 +32,7 @@ namespace GameServer
             if (t == 0) { s.Error(2010, 4044); return; }
             if (row == null || Tables.Int(row, "machine_id") != Player.Machines[t]) { s.Error(2010, 4030); return; }
             if (Tables.Int(row, "unlock_level") > p.Level) { s.Error(2010, 4074); return; }
-            if (p.Cooking.Count(c => c.MachineType == t) >= p.KitchenSlots(t) - 1) { s.Error(2010, 4031); return; }
+            if (p.Cooking.Count(c => c.MachineType == t) >= p.KitchenSlots(t)) { s.Error(2010, 4031); return; }
             if (!p.TakeAll(Pairs(Tables.Str(row, "materials")))) { s.Error(2010, 4070); return; }
             long start = Math.Max(Server.Now, p.Cooking.Where(c => c.MachineType == t).Select(c => c.OverTime).DefaultIfEmpty(0).Max());
             var cook = new Cook { Id = p.NewCookId(), MachineType = t, MachineId = Player.Machines[t], ItemId = item, OverTime = start + Tables.Int(row, "time") };

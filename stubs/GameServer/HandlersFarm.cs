@@ -16,18 +16,13 @@ namespace GameServer
             return Tables.Rows("物品表.csv").Where(r => Tables.Int(r, "outSrc") == line).Select(r => (Tables.Int(r, "id"), l.Level)).ToList();
         }
 
-        static void Settle(Line l)
-        {
-            if (l.Working == 2 && l.LevelTime <= Server.Now) { l.Working = 0; l.LevelTime = 0; }
-        }
-
         /// <summary>FEED_FARM: an idle line starts a run of its level's takeUpTime (ms).</summary>
         [Req(1012)]
         static void FeedFarm(Session s, JsonData req)
         {
             var p = s.P;
             if (!p.Lines.TryGetValue(J.Int(req["data"], "wId"), out var l)) { s.Error(2012, 4067); return; }
-            Settle(l);
+            l.Settle();
             if (l.Working != 0) { s.Error(2012, 4065); return; }
             var row = Player.LineRow(l, p);
             l.WorkTime = Math.Max(1000, Tables.Int(row, "takeUpTime"));
@@ -82,13 +77,14 @@ namespace GameServer
             s.Send(2033, new { wId = wid, speedType = st, time = Math.Max(0, left) });
         }
 
-        /// <summary>LEVEL_UP_LINE: pays the cost of the line's level row and raises its level (at most the row's maxGrade, 5).</summary>
+        /// <summary>LEVEL_UP_LINE: pays the cost of the line's level row and starts the upgrade (Working 2) for the row's takeUpTime
+        /// (ms); the level rises (at most the row's maxGrade, 5) when that time is over (Line.Settle), as the client counts it down.</summary>
         [Req(1039)]
         static void LevelUpLine(Session s, JsonData req)
         {
             var p = s.P;
             if (!p.Lines.TryGetValue(J.Int(req["data"], "wId"), out var l)) { s.Error(2039, 4063); return; }
-            Settle(l);
+            l.Settle();
             if (l.Working != 0) { s.Error(2039, 4065); return; }
             var row = Player.LineRow(l, p);
             int max = Tables.Int(row, "maxGrade");
@@ -96,7 +92,8 @@ namespace GameServer
             if (Tables.Int(row, "unlock_level") > p.Level) { s.Error(2039, 4111); return; }
             var cost = Pairs(Tables.Str(row, "cost"));
             if (!p.TakeAll(cost)) { s.Error(2039, cost.Any(c => c.id == Player.Items_Gold && p.Gold < c.n) ? 4016 : 4070); return; }
-            l.Level++;
+            l.Working = 2;
+            l.LevelTime = Server.Now + Math.Max(1000, Tables.Int(row, "takeUpTime"));
             s.PushAccount();
             s.Send(2039, new { factory = p.LineData(l) });
         }

@@ -48,7 +48,7 @@ namespace GameServer
             }
             else { s.Error(2003, 4006); return; }
             // the same account on another live connection: that one is told (3002) and dropped
-            foreach (var o in Server.Sessions.Where(x => x != s && x.P == p && x.Alive).ToList()) { o.Push(3002, new { accountId = p.AccountId }); o.P = null; o.Close(); }
+            foreach (var o in Server.Sessions.Where(x => x != s && x.P == p && x.Alive && !x.Attached).ToList()) { o.Push(3002, new { accountId = p.AccountId }); o.P = null; o.Close(); }
             s.P = p;
             p.LoginTime = Server.Now;
             s.Send(2003, new

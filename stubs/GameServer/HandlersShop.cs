@@ -21,7 +21,7 @@ namespace GameServer
             return currency == Player.Items_Diamond ? 4046 : currency == Player.Items_Gold ? 4016 : 4070;
         }
 
-        /// <summary>SHOP_LIST: the rows of one shop type for the player's grade, with how many of each the player has unused.</summary>
+        /// <summary>SHOP_LIST: the rows of one shop type for the player's grade, with how many of each the player owns (placed, stored or held).</summary>
         [Req(1006)]
         static void ShopList(Session s, JsonData req)
         {
@@ -30,7 +30,7 @@ namespace GameServer
             if (type < 1 || type > 14) { s.Error(2006, 4021); return; }
             var list = Tables.Rows("商店表.csv").Where(r => Tables.Int(r, "shopType") == type && Tables.Int(r, "minGrade") <= p.Level
                     && (Tables.Int(r, "maxGrade") == 0 || Tables.Int(r, "maxGrade") >= p.Level))
-                .Select(r => new { shopId = Tables.Int(r, "id"), count = p.Count(Tables.Int(r, "itemId")) + p.Furniture.Count(f => f.IsUse == 0 && f.ItemId == Tables.Int(r, "itemId")) })
+                .Select(r => new { shopId = Tables.Int(r, "id"), count = p.Count(Tables.Int(r, "itemId")) + p.Furniture.Count(f => f.ItemId == Tables.Int(r, "itemId")) })
                 .ToList();
             s.Send(2006, new { list });
         }
@@ -67,6 +67,8 @@ namespace GameServer
             double x = fw != null && fw.ContainsKey("x") ? ToD(fw["x"]) : 0, y = fw != null && fw.ContainsKey("y") ? ToD(fw["y"]) : 0;
             Furn f;
             int gold = p.Gold, diamond = p.Diamond;
+            bool floor = item != 0 && IsFloor(item);
+            if (floor) isUse = 1;   // a floor or wallpaper is never stored by hand: the request names the one to lay
             if (buy != null && J.Int(buy, "shopId") > 0)
             {
                 var row = Tables.Find("商店表.csv", "id", J.Int(buy, "shopId"));
@@ -75,7 +77,7 @@ namespace GameServer
                 if (Player.Item(item) == null) { s.Error(2007, 4015); return; }
                 int err = Pay(p, row, 1, cover);
                 if (err != 0) { s.Error(2007, err); return; }
-                bool floor = IsFloor(item);
+                floor = IsFloor(item);
                 f = p.Place(item, map, floor ? 0 : x, floor ? 0 : y, floor ? 1 : isUse);
                 f.Dir = dir;
             }
@@ -89,7 +91,7 @@ namespace GameServer
                 }
                 else
                 {
-                    f = p.Furniture.FirstOrDefault(o => o.IsUse == 0 && o.ItemId == item);
+                    f = p.Furniture.FirstOrDefault(o => o.IsUse == 0 && o.ItemId == item) ?? (floor ? p.Furniture.FirstOrDefault(o => o.ItemId == item && o.MapType == map) : null);
                     if (f == null && p.Take(item, 1)) f = p.Place(item, map, x, y, 0);
                     if (f == null) { s.Error(2007, 4015); return; }
                     if (old != null) { old.IsUse = 0; x = old.X; y = old.Y; }   // a floor or wallpaper swapped for a stored one

@@ -7,6 +7,8 @@ using LitJson;
 
 namespace GameServer
 {
+    public partial class Player { public readonly Dictionary<int, int> TaskBase = new Dictionary<int, int>(); } // task id -> its measure when it opened
+
     public static partial class Handlers
     {
         const int E_TODAY_SIGNED = 4087, E_NO_TASK = 4089, E_TASK_NOT_OVER = 4110;
@@ -61,17 +63,26 @@ namespace GameServer
         // ---- tasks ----
         static List<Dictionary<string, string>> TaskRows => Tables.Rows("任务模板表.csv");
 
-        /// <summary>Whether a task's condition (taskSubtype, conParameter, conValue) holds in the player's state.</summary>
+        /// <summary>
+        /// Whether a task's condition (taskSubtype, conParameter, conValue) holds. Placing, harvesting, cooking, serving and
+        /// team tasks count what was done since the task opened (its TaskBase), so a new player's starter set does not finish them.
+        /// </summary>
         static bool TaskDone(Player p, Dictionary<string, string> t)
         {
-            int par = Tables.Int(t, "conParameter"), val = Math.Max(1, Tables.Int(t, "conValue"));
+            int par = Tables.Int(t, "conParameter"), val = Math.Max(1, Tables.Int(t, "conValue")), id = Tables.Int(t, "taskId");
+            int? now = Tables.Int(t, "taskSubtype") switch
+            {
+                1 => p.Furniture.Count(f => f.ItemId == par && f.IsUse == 1),                         // place furniture
+                2 => p.Have(par),                                                                      // harvest an item
+                4 => p.Have(par) + p.Cooking.Count(c => c.ItemId == par),                              // cook a dish
+                5 => p.WarmStages.Values.Sum(w => w.Count(x => x != -1)),                              // serve dishes on a warm stage
+                7 => p.Teams.Select(x => x.Ids.Count(i => i != 0)).DefaultIfEmpty(0).Max(),            // team
+                _ => null
+            };
+            if (now != null) { p.TaskBase.TryAdd(id, now.Value); return now.Value - p.TaskBase[id] >= val; }
             switch (Tables.Int(t, "taskSubtype"))
             {
-                case 1: return p.Furniture.Count(f => f.ItemId == par && f.IsUse == 1) >= val;          // place furniture
-                case 2: return p.Have(par) >= val;                                                     // harvest an item
-                case 4: return p.Have(par) >= val || p.Cooking.Any(c => c.ItemId == par);              // cook a dish
                 case 6: return p.Guides.Contains(601);                                                 // adopt a pet
-                case 7: return p.Teams.Any(x => x.Ids.Count(i => i != 0) >= val);                      // team
                 case 8: return p.PlotLevel >= par;                                                     // clear a stage
                 case 9: return p.DrawCount >= val;                                                     // draw eggs
                 default: return true;

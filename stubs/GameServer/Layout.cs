@@ -49,15 +49,18 @@ namespace GameServer
                 .Take(1).Select(id => (id, -1.0, 1.0)));
             foreach (var (id, x, y) in canteen) if (id != 0 && Item(id) != null && !Furniture.Any(f => f.ItemId == id && f.MapType == 1)) Place(id, 1, x, y);
             foreach (var (id, x, y) in farm) if (id != 0 && Item(id) != null && !Furniture.Any(f => f.ItemId == id && f.MapType == 2)) Place(id, 2, x, y);
-            // cooking slots: 1 + the seats that cost nothing in 厨具厨位开通表, at least 2 (the last slot is the "open more" button)
+            // cooking seats: those that cost nothing in 厨具厨位开通表, at least 1 (CookingWindow: 1 cooking + kitchen-1 queued,
+            // the last queue slot being the "open more" button priced by row [kitchen], the next seat)
             for (int t = 1; t <= 12; t++)
             {
                 int free = Tables.Rows("厨具厨位开通表.csv").Count(r => Tables.Int(r, "itemId") == Machines[t] && Tables.Int(r, "count") == 0);
-                SetKitchen(t, Math.Max(2, 1 + free));
+                SetKitchen(t, Math.Max(1, free));
             }
             // a starter stock: a few of each ingredient a line makes (items with an outSrc), and one of each speed card of the speed-up shop
             foreach (var r in Tables.Rows("物品表.csv").Where(r => Tables.Int(r, "outSrc") > 0)) Add(Tables.Int(r, "id"), ConstInt("startIngredients", 5));
             foreach (var r in Tables.Rows("商店表.csv").Where(r => Tables.Int(r, "shopType") == 10)) Add(Tables.Int(r, "itemId"), 1);
+            // and one of each dish in the refrigerator, so the warm stage can be stocked before the first cooking
+            foreach (var r in Tables.Rows("菜品表.csv").Where(r => Tables.Int(r, "machine_id") > 0)) Add(Tables.Int(r, "itemId"), ConstInt("startDishes", 1));
             WVolume = Capacity(100000 + WLevel, 50);
             IceVolume = Capacity(200000 + IceLevel, 50);
         }

@@ -21,6 +21,8 @@ namespace GameServer
         public int Wid, Level = 1, Working, Count, WorkTime, Cost;
         public long OverTime, LevelTime;
         public string Material = "[]";
+        /// <summary>An upgrade (Working 2) whose time is over raises the level and leaves the line idle.</summary>
+        public void Settle() { if (Working == 2 && LevelTime <= Server.Now) { Working = 0; LevelTime = 0; Level++; } }
     }
 
     /// <summary>A dish cooking (or done) in one slot of a machine type.</summary>
@@ -143,10 +145,14 @@ namespace GameServer
                 lineData = l == null ? null : LineData(l)
             };
         }
-        public object LineData(Line l) => new
+        public object LineData(Line l)
         {
-            id = l.Wid, woking = l.Working, accountId = AccountId, cost = l.Cost, wid = l.Wid, level = l.Level, count = l.Count,
-            wokingTime = l.WorkTime, overTime = l.OverTime, levelTime = l.LevelTime, takeUpMaterial = l.Material
-        };
+            l.Settle();
+            return new
+            {
+                id = l.Wid, woking = l.Working, accountId = AccountId, cost = l.Cost, wid = l.Wid, level = l.Level, count = l.Count,
+                wokingTime = l.WorkTime, overTime = l.OverTime, levelTime = l.LevelTime, takeUpMaterial = l.Material
+            };
+        }
     }
 }

@@ -70,6 +70,7 @@ namespace Host
                 new GameObject(child).transform.SetParent(global.transform);
             global.AddComponent<GlobalDontDestroy>();
             global.SetActive(true);
+            UnityEngine.Object.DontDestroyOnLoad(global); // kept across scenes, as its name says
 
             var main = new GameObject("Main");
             main.SetActive(false);

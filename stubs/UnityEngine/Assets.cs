@@ -186,7 +186,20 @@ namespace UnityEngine
         public void Update(float deltaTime) => startTime -= deltaTime;
         public void Rebind() { parameters.Clear(); state = ""; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { stateName = state, normalizedTime = (Time.time - startTime) * speed };
-        public void SetInteger(string name, int value) => parameters[name] = value;
+        /// <summary>
+        /// The clips' animation events, as the controller would hold them (set in a prefab): `param:from>to:Event@seconds,...;...`.
+        /// When an int parameter changes from `from` to `to`, each event is sent (SendMessage) to the object after its seconds.
+        /// </summary>
+        [SerializeField] string events = "";
+        public void SetInteger(string name, int value)
+        {
+            int old = GetInteger(name);
+            parameters[name] = value;
+            foreach (var rule in events.Split(';', StringSplitOptions.RemoveEmptyEntries))
+                if (rule.Split(':') is var r && r.Length == 3 && r[0] == name && r[1] == old + ">" + value && GetComponent<MonoBehaviour>() is MonoBehaviour mb)
+                    foreach (var e in r[2].Split(',')) mb.StartCoroutine(Event(e.Split('@')[0], float.Parse(e.Split('@')[1], System.Globalization.CultureInfo.InvariantCulture)));
+        }
+        System.Collections.IEnumerator Event(string method, float seconds) { yield return new WaitForSeconds(seconds); if (this) gameObject.SendMessage(method); }
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;

@@ -207,7 +207,7 @@ namespace huqiang.Data
 
         /// <summary>
         /// `Component.field=a|b/c` sets a serialized field to the objects at those paths under the root
-        /// (a Transform, a component of the field's element type, or an array of them), or to a number.
+        /// (a Transform, a component of the field's element type, or an array of them), or to a number or text.
         /// </summary>
         static void Reference(GameObject root, GameObject go, string key, string value)
         {
@@ -216,7 +216,25 @@ namespace huqiang.Data
             var f = comp?.GetType().GetField(key.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (f == null) { Debug.LogWarning("prefab: no field " + key); return; }
             Type el = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (el.IsPrimitive) { f.SetValue(comp, Convert.ChangeType(value, el, System.Globalization.CultureInfo.InvariantCulture)); return; }
+            if (el.IsPrimitive || el == typeof(string)) { f.SetValue(comp, Convert.ChangeType(value, el, System.Globalization.CultureInfo.InvariantCulture)); return; }
+            // a [Serializable] wrapper of one component array (CanteenPointList): `a+b|c` = two wrappers, of a,b and of c
+            if (!typeof(UnityEngine.Object).IsAssignableFrom(el) && el.GetFields().FirstOrDefault() is FieldInfo inner && inner.FieldType.IsArray)
+            {
+                Type ce = inner.FieldType.GetElementType();
+                var ws = value.Split('|').Select(w =>
+                {
+                    var paths = w.Split('+');
+                    var a = Array.CreateInstance(ce, paths.Length);
+                    for (int i = 0; i < paths.Length; i++) a.SetValue(root.transform.Find(paths[i])?.GetComponent(ce), i);
+                    var o = Activator.CreateInstance(el);
+                    inner.SetValue(o, a);
+                    return o;
+                }).ToArray();
+                var wa = Array.CreateInstance(el, ws.Length);
+                Array.Copy(ws, wa, ws.Length);
+                f.SetValue(comp, f.FieldType.IsArray ? wa : ws[0]);
+                return;
+            }
             var found = value.Split('|').Select(path =>
             {
                 Transform t = root.transform.Find(path);

@@ -24,7 +24,7 @@ namespace huqiang.UIEvent
         public bool forbid;
         /// <summary>Lets the pointer reach elements below (kept as a flag).</summary>
         public bool Penetrate;
-        /// <summary>Pointer position of the last action, canvas coordinates.</summary>
+        /// <summary>Pointer position of the last press, click or release, canvas coordinates (a drag keeps the press point).</summary>
         public Vector2 RawPosition;
         public bool Pressed;
         /// <summary>DateTime ticks when the current press began.</summary>
@@ -40,7 +40,7 @@ namespace huqiang.UIEvent
         /// <summary>True if the event may fire: not forbidden and its element active in the tree.</summary>
         public bool Enabled => !forbid && Context != null && Context.activeInHierarchy;
 
-        UserAction Action(Vector2 pos) { RawPosition = pos; return new UserAction { CanPosition = pos, isPressed = Pressed }; }
+        UserAction Action(Vector2 pos, bool raw = true) { if (raw) RawPosition = pos; return new UserAction { CanPosition = pos, isPressed = Pressed }; }
         public virtual void OnPointerDown(Vector2 pos)
         {
             Pressed = true; PressTime = DateTime.Now.Ticks;
@@ -62,13 +62,13 @@ namespace huqiang.UIEvent
         }
         public virtual void OnDrag(Vector2 pos, Vector2 delta)
         {
-            var a = Action(pos); a.Motion = delta;
+            var a = Action(pos, false); a.Motion = delta;
             CompositeDrag?.Invoke(this, a, delta);
             Drag?.Invoke(this, a, delta);
         }
         public virtual void OnDragEnd(Vector2 pos, Vector2 delta)
         {
-            var a = Action(pos); a.Motion = delta;
+            var a = Action(pos, false); a.Motion = delta;
             DragEnd?.Invoke(this, a, delta);
         }
     }

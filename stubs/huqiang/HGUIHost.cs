@@ -106,15 +106,22 @@ namespace huqiang
             return true;
         }
 
-        /// <summary>Drags from the element by (dx, dy) canvas units: PointerDown, Drag, DragEnd, PointerUp.</summary>
+        /// <summary>Drags from the element by (dx, dy) canvas units: PointerDown, Drag, DragEnd, PointerUp
+        /// (with PointerLeave and one more Drag if the pointer ends outside the element's SizeDelta box).</summary>
         public static bool Drag(string path, float dx, float dy)
         {
             var ev = EventOf(path);
             if (ev == null) return false;
             var p = Pos(ev);
             var d = new Vector2(dx, dy);
+            var half = ev.Context.SizeDelta / 2;
             ev.OnPointerDown(p);
             ev.OnDrag(p + d, d);
+            if (Math.Abs(dx) > half.x || Math.Abs(dy) > half.y)
+            {
+                ev.PointerLeave?.Invoke(ev, new UserAction { CanPosition = p + d, isPressed = true });
+                ev.OnDrag(p + d, Vector2.zero);
+            }
             ev.OnDragEnd(p + d, d);
             ev.OnPointerUp(p + d, false);
             return true;

@@ -1,6 +1,7 @@
 // Stand-in for the HGUI UI framework (huqiang): TcpSocket, a TCP client on System.Net.Sockets. Connect and
 // receive run on background threads; Connected, ConnectFaild and the dispatch method reach the game on the
 // frame thread (App.Post, run by HGUIRender.Update). With Packaging false the received bytes are raw.
+// Messages sent while a connect is under way go out once it connects (3002's re-login is sent right after it).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -47,6 +48,8 @@ namespace huqiang
         bool dispatchOnFrame = true;
         TcpLink link;
         int generation;
+        /// <summary>Messages sent while the connect is still under way: sent in order once it connects.</summary>
+        readonly List<byte[]> pending = new List<byte[]>();
 
         public TcpSocket(int bufferSize, PackType type, int sendBufferSize)
         {
@@ -60,6 +63,7 @@ namespace huqiang
         public void ConnectServer(IPEndPoint endPoint, object state)
         {
             Close();
+            lock (pending) pending.Clear();
             int gen = ++generation;
             var l = new TcpLink { Link = new Socket(endPoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp) { NoDelay = true } };
             link = l;
@@ -73,7 +77,12 @@ namespace huqiang
                     return;
                 }
                 if (gen != generation) { l.Close(); return; }
-                isConnection = true;
+                lock (pending)
+                {
+                    try { foreach (var m in pending) l.Send(m, 0, m.Length); } catch (Exception) { }
+                    pending.Clear();
+                    isConnection = true;
+                }
                 Post(gen, () => Connected?.Invoke());
                 Receive(l, gen);
             }) { IsBackground = true, Name = "TcpSocket" }.Start();
@@ -112,6 +121,7 @@ namespace huqiang
         public bool SendMessage(byte[] data, int tag)
         {
             var l = link;
+            lock (pending) if (l != null && !isConnection && !l.Closed) { pending.Add(data); return true; }
             if (l == null || !isConnection || l.Closed) { Debug.Log("TcpSocket: send while not connected"); return false; }
             try { l.Send(data, 0, data.Length); return true; }
             catch (Exception e) { Debug.Log("TcpSocket: " + e.Message); isConnection = false; l.Close(); return false; }
