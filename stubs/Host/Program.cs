@@ -1,7 +1,7 @@
 // The start: plays the part of Unity's player. It builds the first scene's few objects that
 // MainScript and the scene's other scripts need, points the game's servers at this machine, runs
 // the Unity stand-in's frame loop and reads typed commands in place of the screen and touch:
-//   tree | click PATH | input PATH TEXT | tap NAME [SECONDS] | wait SECONDS | quit
+//   tree | click PATH [SECONDS] | drag PATH DX DY | input PATH TEXT | tap NAME [SECONDS] | wait SECONDS | quit
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -130,7 +130,14 @@ namespace Host
                     Console.WriteLine(HGUIHost.Tree());
                     break;
                 case "click":
-                    Report(HGUIHost.Click(arg), arg);
+                    string[] pc = arg.Split(' ');
+                    float hold = pc.Length > 1 ? float.Parse(pc[1], CultureInfo.InvariantCulture) : 0;
+                    Report(hold > 0 ? HGUIHost.Press(pc[0], hold) : HGUIHost.Click(arg), pc[0]);
+                    Frames(hold + FrameTime * 3);
+                    break;
+                case "drag":
+                    string[] pd = arg.Split(' ');
+                    Report(HGUIHost.Drag(pd[0], float.Parse(pd[1], CultureInfo.InvariantCulture), float.Parse(pd[2], CultureInfo.InvariantCulture)), pd[0]);
                     Frames(FrameTime * 3);
                     break;
                 case "input":
@@ -146,7 +153,7 @@ namespace Host
                     Frames(float.Parse(arg, CultureInfo.InvariantCulture));
                     break;
                 default:
-                    Console.WriteLine("unknown command: " + parts[0] + " (tree, click PATH, input PATH TEXT, tap NAME [SECONDS], wait SECONDS, quit)");
+                    Console.WriteLine("unknown command: " + parts[0] + " (tree, click PATH [SECONDS], drag PATH DX DY, input PATH TEXT, tap NAME [SECONDS], wait SECONDS, quit)");
                     break;
             }
             return true;
@@ -165,6 +172,13 @@ namespace Host
         {
             GameObject go = GameObject.Find(name);
             if (go == null) return false;
+            // A uGUI button in the scene (a line's countdown) takes the touch through the event system.
+            if (go.GetComponent<UnityEngine.EventSystems.IPointerClickHandler>() is UnityEngine.EventSystems.IPointerClickHandler handler)
+            {
+                handler.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+                Frames(FrameTime * 3);
+                return true;
+            }
             Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position);
             Vector3 hgui = HguiCoordinateToUgui.ToHgui(screen);
             if (!HGUIHost.PointerDown("SceneInteractive", hgui)) return false;

@@ -94,12 +94,12 @@ public class CanteenTests
     }
 
     [Fact]
-    public void WarmStageTakesDishesFromTheRefrigeratorAndTipsWhenItIsEmpty()
+    public void WarmStageTakesDishesFromTheRefrigeratorAndTipsWhenItIsEmptyOrTheStageFull()
     {
         InCanteen(false);
         int before = Stocked;
         OpenWarmStage();
-        // every dish of the refrigerator onto the stage (the starting stock fits on its 12 seats)
+        // every dish of the refrigerator onto the stage, till it is empty (the starting stock fits on its 12 seats)
         int put = 0;
         while (HGUIHost.Find("FridgeItem/dish") != null && !Game.Text("countText").StartsWith("12/"))
         {
@@ -111,8 +111,14 @@ public class CanteenTests
         Game.Click("WarmStageWindow/confirmBtn");
         Assert.True(Game.Until(() => Stocked == before + put, 5), "1019 -> 2019 -> 1020 -> 2020 -> WarmStageController shows them");
         OpenWarmStage();
-        Assert.Null(HGUIHost.Find("FridgeItem/dish"));
-        Assert.Contains("冰箱里没有菜品", HGUIHost.Tree());
+        if (HGUIHost.Find("FridgeItem/dish") == null) Assert.Contains("冰箱里没有菜品", HGUIHost.Tree());
+        else
+        {
+            // the stage filled up first (other jobs cooked more dishes): one more is refused
+            Assert.Equal("12/12", Game.Text("countText"));
+            Game.Click("FridgeItem/dish");
+            Assert.Contains("保温台已经放满了", HGUIHost.Tree());
+        }
         Game.Click("WarmStageWindow/Mask");
     }
 

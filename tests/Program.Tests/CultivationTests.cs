@@ -108,6 +108,12 @@ public class CultivationTests
         Start();
         ClickCountdown();
         Game.Wait(1);
+        if (TaskManagger.Instance.ID == 201 || TaskManagger.Instance.ID == 401)
+        {   // during the production and business guides SpeedUpWindow offers no free or ad boost
+            Assert.Null(SpeedRow("广告加速"));
+            Game.Click("SpeedUpWindow/close");
+            return;
+        }
         float left = Line.GetTime(), at = Time.time;
         Game.Click(SpeedRow("广告加速") + "/button");
         Game.Click("SpeedUpWindow/close");

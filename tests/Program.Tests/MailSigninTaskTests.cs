@@ -92,5 +92,18 @@ public class MailSigninTaskTests
         Game.Click("GetItemWindow/Mask");
         Assert.True(Game.Until(() => Game.Text("CanteenPage/task/taskText").EndsWith("收获鸡肉") && TaskManagger.Instance.ID == 201 && Shows("Guide_Production/task"), 5),
             "the re-sent 1049 opens task 10002 and guide 201");
+
+        // Guide 201 (harvest chicken) to its claim too, so the tests after this one meet guide 301 (which, like 101, leaves the farm's windows alone).
+        // Its own speed-up step sends 1033 with type 0, which the server stand-in refuses (4064); the window's card row speeds the run instead.
+        const string P = "Guide_Production/";
+        foreach (var step in new[] { "task001/GotoTask", "task002/handclick", "task003/production", "task004/speed", "card", "task006/closespeed", "task007/harvest",
+                                     "mask", "task008/RestaurantBtn", "task009/taskBtn", "task010/getaward", "mask" })
+        {
+            string path = step == "card" ? "SpeedUpWindow/speedUpY/ItemView/button" : step == "mask" ? "GetItemWindow/Mask" : P + step;
+            Assert.True(Game.Until(() => Visible(step.Length > 4 ? path.Substring(0, path.LastIndexOf('/')) : path), 12), "guide 201 shows " + step);
+            Game.Wait(1);
+            Game.Click(path);
+        }
+        Assert.True(Game.Until(() => TaskManagger.Instance.ID == 301 && Game.Text("CanteenPage/task/taskText").EndsWith("购买电饭锅"), 5), "task 10003 and guide 301 follow");
     }
 }

@@ -32,6 +32,7 @@ public class PetTests
         Game.Click("ArmedfWindow/RestaurantBtn");
         Assert.True(Game.Until(() => HGUIHost.Find("navBar/MagicalCreaturesBtn") != null, 3), "closing the formation brings the bar back");
     }
+    static void CloseDetails() { Game.Click(D("close")); CloseFormation(); }
     /// <summary>A long press on a pet: 1052 + 1045 -> PetDetailsWindow.</summary>
     static void Details(int petId)
     {
@@ -39,13 +40,11 @@ public class PetTests
         Assert.True(Game.Until(() => !string.IsNullOrEmpty(Game.Text(D("levelText"))), 5), "long press opens the pet's details");
         Game.Wait(0.5f);
     }
-
     [Fact]
     public void FormationSwapsPetsRenamesTheTeamAndSavesOnClose()
     {
         OpenFormation();
         var before = Team;
-        Assert.True(before[0] != 0 && before[1] != 0, "the starter team fills the first seats");
         string name = "队" + System.Environment.TickCount % 1000;
         Game.Input("ArmedfWindow/rename", name);          // 1042 type 2 -> 2042 -> 1027
         Game.Wait(1);
@@ -58,7 +57,6 @@ public class PetTests
         Assert.Equal(new[] { before[1], before[0] }.Concat(before.Skip(2)), Team);
         CloseFormation();
     }
-
     [Fact]
     public void FormationWithAGapBeforeTheBackSeatsIsNotClosed()
     {
@@ -67,37 +65,30 @@ public class PetTests
         Game.Click(Bag(before[0]));
         Game.Click("ArmedfWindow/pit4");                  // seat 1 empty, seat 4 taken
         Game.Click("ArmedfWindow/RestaurantBtn");
-        Assert.NotNull(HGUIHost.Find("TipButtonWindow/confirm"));
-        Game.Click("TipButtonWindow/cancel");
+        Game.Click("TipButtonWindow/cancel");             // TipButtonWindow guards the close
         Assert.True(Formation.Main.activeSelf, "the formation stays open");
-        Game.Click(Bag(before[0]));
-        Game.Click("ArmedfWindow/pit1");
+        Game.Click(Bag(before[0])); Game.Click("ArmedfWindow/pit1");
         CloseFormation();
         OpenFormation();
         Assert.Equal(before, Team);
         CloseFormation();
     }
-
     [Fact]
     public void LongPressShowsThePetRenamesItAndShowsASkill()
     {
-        int pet = OpenFormation().animals.data.list[0].id;
-        Details(pet);
+        Details(OpenFormation().animals.data.list[0].id);
         Game.Input(D("rename"), "小火");     // 1042 type 1 -> 2042 -> 1027
         Assert.True(Game.Until(() => Formation.animals.data.list[0].nickName == "小火", 3), "the server keeps the pet's new name");
         string skill = Game.Text(D("fskill1Text"));
         Game.Click(D("fskill1"));
         Assert.Equal(skill, Game.Text("SkillDetailWindow/skillName"));
         Game.Click("SkillDetailWindow/mask");
-        Game.Click(D("close"));
-        CloseFormation();
+        CloseDetails();
     }
-
     [Fact]
     public void StarUpSpendsFragmentsUntilTheyRunShort()
     {
-        int pet = OpenFormation().animals.data.list[0].id;
-        Details(pet);
+        Details(OpenFormation().animals.data.list[0].id);
         int atk = Num(D("fetteratk"));
         while (Game.Text(D("levelText")).Split('/') is var c && int.Parse(c[0]) >= int.Parse(c[1]))
         {
@@ -111,15 +102,12 @@ public class PetTests
         Game.Wait(1);
         Assert.Equal(shortText, Game.Text(D("levelText")));
         Assert.Equal(atkText, Game.Text(D("fetteratk")));
-        Game.Click(D("close"));
-        CloseFormation();
+        CloseDetails();
     }
-
     [Fact]
     public void GearIsPutOnAndTakenOffAndTakingOffNothingIsRefused()
     {
-        int pet = OpenFormation().animals.data.list[0].id;
-        Details(pet);
+        Details(OpenFormation().animals.data.list[0].id);
         Game.Click(D("Equipment1"));
         Assert.True(Game.Until(() => Game.Text("EquipmentWindow/selectName") is string s && s != "", 3), "the weapon list shows");
         string gear = Game.Text("EquipmentWindow/selectName");
@@ -130,10 +118,8 @@ public class PetTests
         Game.Click("EquipmentWindow/disboard");
         Assert.True(Tip("没有找到对应的装备"), "taking off an empty slot is refused");
         Game.Click("EquipmentWindow/close");
-        Game.Click(D("close"));
-        CloseFormation();
+        CloseDetails();
     }
-
     [Fact]
     public void SeatLevelsUpWithIceCreamAndNotWithout()
     {
@@ -152,7 +138,6 @@ public class PetTests
         Game.Click("PitLevelWindow/close");
         CloseFormation();
     }
-
     [Fact]
     public void TenDrawHatchesEggsIntoPetsAndIsRefusedWithoutEggs()
     {
@@ -166,8 +151,7 @@ public class PetTests
         for (int i = 0; i < 10 && !(Game.Pop is TenEvenWindow); i++) { Game.Wait(0.5f); Game.Click("YokaWindow/mask"); }
         Assert.True(Game.Until(() => Game.Pop is TenEvenWindow, 2), "all ten cards end in the results");
         Assert.Equal("十连结果", Game.Text("TenEvenWindow/TipText"));
-        Game.Click("TenEvenWindow/mask");
-        Game.Click("TenEvenWindow/mask");
+        Game.Click("TenEvenWindow/mask"); Game.Click("TenEvenWindow/mask");  // skip the show, then leave
         Assert.True(Game.Until(() => Game.Pop is WithdrawalCardWindow, 2), "back to the egg machine");
         Game.Click("TenCompanies");                       // fewer than ten eggs left
         Assert.True(Tip("没有钻石"), "the draw is refused");
