@@ -58,7 +58,7 @@ namespace GameServer
             return -1;
         }
 
-        /// <summary>SPEED_UP: type 1 uses a speed card, type 2 the free speed-up (under a minute left).</summary>
+        /// <summary>SPEED_UP: type 0 or 1 uses a speed card, type 2 the free speed-up (under a minute left).</summary>
         [Req(1033)]
         static void SpeedUp(Session s, JsonData req)
         {
@@ -70,7 +70,8 @@ namespace GameServer
             long end = st == 2 ? (l.Working == 1 ? l.OverTime : 0) : (l.Working == 2 ? l.LevelTime : 0);
             if (end <= Server.Now) { s.Error(2033, 4066); return; }
             long ms;
-            if (type == 1) { if (!p.Take(card, 1)) { s.Error(2033, 4060); return; } ms = CardMs(card); }
+            // the request's own note says type 0 is a speed item; the speed-up window sends 1
+            if (type == 0 || type == 1) { if (!p.Take(card, 1)) { s.Error(2033, 4060); return; } ms = CardMs(card); }
             else if (type == 2) { if (end - Server.Now > 60000) { s.Error(2033, 4043); return; } ms = long.MaxValue / 4; }
             else { s.Error(2033, 4064); return; }
             int left = SpeedLine(p, wid, st, ms);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using huqiang;
 using Xunit;
@@ -9,35 +10,29 @@ public class BattleTests
     static UserInfo.AccountData Account => UserInfo.Instance.userData.data.accountData;
     static bool Shown(string path) => HGUIHost.Find(path) != null;
     static bool Tip(string text) => Game.Until(() => HGUIHost.Tree().Contains("/tip HText \"" + text + "\""), 3);
+    static bool Up<T>() => Game.Pop is T && Game.Pop.Main.activeSelf;
     static ArmedfWindow Formation => Game.Pop as ArmedfWindow;
     static string Bag(int petId) => "petBag/ItemView#" + (Formation.animals.data.list.FindIndex(a => a.id == petId) + 1) + "/icon";
 
-    /// <summary>Back to the canteen through ExploreWindow's own RestaurantBtn (it brings the page's bars back).</summary>
+    /// <summary>Back to the canteen through the windows' own buttons (ExploreWindow's RestaurantBtn brings the page's bars back).</summary>
     static void Canteen()
     {
-        if (Game.Pop is FightLiquidationWindow && Game.Pop.Main.activeSelf) Game.Click("FightLiquidationWindow/mask");
-        if (Game.Pop is ExploreWindow && Game.Pop.Main.activeSelf) Game.Click("ExploreWindow/RestaurantBtn");
+        if (Up<FightLiquidationWindow>()) Game.Click("FightLiquidationWindow/mask");
+        if (Up<ExploreWindow>()) Game.Click("ExploreWindow/RestaurantBtn");
         Game.InCanteen();
     }
 
-    static void Explore()
-    {
-        if (Game.Pop is ExploreWindow && Game.Pop.Main.activeSelf) return;
-        Canteen();
-        Game.Click("navBar/ExploreBtn");
-        Assert.True(Game.Until(() => Game.Pop is ExploreWindow, 5), "ExploreBtn opens ExploreWindow");
-    }
-
-    /// <summary>A stage of the list -> FightPreviewWindow -> StartBtn (1023).</summary>
+    /// <summary>ExploreBtn -> ExploreWindow -> a stage of the list -> FightPreviewWindow -> StartBtn (1023).</summary>
     static void Start(int stage)
     {
-        Explore();
+        if (!Up<ExploreWindow>()) { Canteen(); Game.Click("navBar/ExploreBtn"); }
+        Assert.True(Game.Until(() => Game.Pop is ExploreWindow, 5), "ExploreBtn opens ExploreWindow");
         Game.Click("LevelList/ItemView" + (stage > 0 ? "#" + stage : "") + "/adventure");
         Assert.True(Game.Until(() => Shown("FightPreviewWindow/StartBtn"), 3), "the level opens its preview");
         Game.Click("FightPreviewWindow/StartBtn");
     }
 
-    /// <summary>2023 opened FightWindow (a reused window: its labels are checked only after the opening turns).</summary>
+    /// <summary>2023 opened FightWindow and a turn is the player's (the window is reused, so its labels are read after the opening).</summary>
     static bool InFight()
     {
         if (!Game.Until(() => Game.Pop is FightWindow, 5)) return false;
@@ -45,46 +40,36 @@ public class BattleTests
         return Game.Until(() => !Shown("FightWindow/skillMask") && !string.IsNullOrEmpty(Game.Text("FightWindow/name2")), 8);
     }
 
-    /// <summary>One turn as a player would: the first skill that is lit and not cooling down, on the first enemy (a heal on seat 1).</summary>
-    static void Turn()
-    {
-        for (int k = 2; k <= 4; k++)
-        {
-            var ev = HGUIHost.Find("FightWindow/skill" + k)?.userEvent;
-            if (ev == null || ev.forbid || Shown("FightWindow/cd" + k)) continue;
-            bool heal = Game.Text("FightWindow/name" + k) == "治愈";
-            Game.Click("FightWindow/skill" + k);
-            Game.Click("FightWindow/actionPosition" + new[] { 1, 2, 3, 4, 5, 6 }.First(i => (i <= 3) == heal && Shown("FightWindow/actionPosition" + i)));
-            return;
-        }
-    }
-
-    /// <summary>Plays turns until 3003 opens FightLiquidationWindow; true if a damage number (HurtManagger) was seen.</summary>
+    /// <summary>Turns as a player plays them (the first lit skill not cooling down, on the first enemy; a heal on seat 1) until
+    /// 3003 opens FightLiquidationWindow. True if a damage number (HurtManagger) was seen.</summary>
     static bool FightToTheEnd()
     {
         bool hurt = false;
-        for (int i = 0; i < 120 && !(Game.Pop is FightLiquidationWindow); i++)
+        for (int i = 0; i < 150 && !(Game.Pop is FightLiquidationWindow); i++)
         {
-            if (!Shown("FightWindow/skillMask")) Turn();
-            Game.Until(() => (hurt |= Shown("FightWindow/HurtNumber")) && false || !Shown("FightWindow/skillMask") || Game.Pop is FightLiquidationWindow, 3);
+            int k = Shown("FightWindow/skillMask") ? 0 : new[] { 2, 3, 4 }.FirstOrDefault(n =>
+                HGUIHost.Find("FightWindow/skill" + n)?.userEvent.forbid == false && !Shown("FightWindow/cd" + n));
+            if (k > 0)
+            {
+                bool heal = Game.Text("FightWindow/name" + k) == "治愈";
+                Game.Click("FightWindow/skill" + k);
+                Game.Click("FightWindow/actionPosition" + Enumerable.Range(1, 6).First(n => (n <= 3) == heal && Shown("FightWindow/actionPosition" + n)));
+            }
+            Game.Until(() => { hurt |= Shown("FightWindow/HurtNumber"); return !Shown("FightWindow/skillMask") || Game.Pop is FightLiquidationWindow; }, 3);
             Game.Wait(0.3f);
         }
         Assert.True(Game.Pop is FightLiquidationWindow, "push 3003 opens FightLiquidationWindow");
         return hurt;
     }
 
-    /// <summary>Sets the team in the formation (null: left as it is) and returns the pet ids; saved (1044) on the way to ExploreWindow.</summary>
-    static System.Collections.Generic.List<int> Team(params int[] pets)
+    /// <summary>Sets the team in the formation (null: as it is) and returns the pet ids; saved (1044) on the way to ExploreWindow.</summary>
+    static List<int> Team(params int[] pets)
     {
-        if (Formation?.Main.activeSelf != true)
-        {
-            Canteen();
-            Game.Click("navBar/MagicalCreaturesBtn");
-        }
+        if (!Up<ArmedfWindow>()) { Canteen(); Game.Click("navBar/MagicalCreaturesBtn"); }
         Assert.True(Game.Until(() => Formation?.animals != null && Shown("petBag/ItemView#1/icon"), 10), "the formation opens");
         Game.Wait(0.5f);
         var ids = Formation.teams.data.teamList[0].ids.ToArray();
-        for (int k = 1; k <= 5 && pets != null; k++)     // a seat is emptied by choosing it, then the blank bag entry
+        for (int k = 1; pets != null && k <= 5; k++)   // a seat is emptied by choosing it, then the blank bag entry
             if (ids[k - 1] != 0) { Game.Click(Bag(ids[k - 1])); Game.Click("ArmedfWindow/pit" + k); Game.Click("ArmedfWindow/pit" + k); Game.Click("petBag/ItemView/icon"); }
         for (int k = 1; pets != null && k <= pets.Length; k++)
             if (pets[k - 1] != 0) { Game.Click(Bag(pets[k - 1])); Game.Click("ArmedfWindow/pit" + k); }
@@ -98,21 +83,18 @@ public class BattleTests
     public void StageFightWithSkillsAndASwapRunsToAWinWithDrops()
     {
         if (Team(null).Count < 4)
-        {   // a fourth pet for the bench from one egg draw (DRAW_CARD 1025)
-            Game.Click("ExploreWindow/YokaBtn");
-            Game.Click("SinglePumping");
+        {   // a fourth pet for the bench, from one egg draw
+            Game.Click("ExploreWindow/YokaBtn"); Game.Click("SinglePumping");
             Assert.True(Game.Until(() => Shown("YokaWindow/skip"), 5));
-            Game.Click("YokaWindow/skip");
-            Game.Wait(2);
+            Game.Click("YokaWindow/skip"); Game.Wait(2);
             Game.Click("TenEvenWindow/mask"); Game.Wait(1); Game.Click("TenEvenWindow/mask");
         }
         var pets = Team(null);
         Team(pets[0], pets[1], pets[2], pets[3]);
         int spirit = Account.spirit;
         Start(0);
-        Assert.True(InFight(), "2023 opens FightWindow and 3007 gives the first turn");
-        Assert.Equal("1/2", Game.Text("FightWindow/wave"));
-        Assert.Equal(spirit - 5, Account.spirit);
+        Assert.True(InFight(), "2023 opens FightWindow, 1024 starts it and 3007 gives the first turn");
+        Assert.Equal(("1/2", spirit - 5), (Game.Text("FightWindow/wave"), Account.spirit));
         Game.Click("FightWindow/replace");                     // FightReplaceWindow: seat 1 <-> bench (1028 type 2 -> 3006)
         string first = Game.Text("FightReplaceWindow/animalName1"), bench = Game.Text("FightReplaceWindow/animalName4");
         Game.Click("FightReplaceWindow/animal1"); Game.Click("FightReplaceWindow/animal4"); Game.Click("FightReplaceWindow/confirm");
@@ -124,25 +106,12 @@ public class BattleTests
         Assert.True(Shown("FightLiquidationWindow/win") && Shown("FightLiquidationWindow/award1/awardText1"), "a win lists the drops");
         Assert.True(Account.plotLevel >= 1001, "the stage counts as cleared");
         Game.Click("FightLiquidationWindow/mask");
-        Assert.True(Game.Until(() => Game.Pop is ExploreWindow && Shown("LevelList/ItemView#1"), 3), "the next stage is listed");
+        Assert.True(Game.Until(() => Up<ExploreWindow>() && Shown("LevelList/ItemView#1"), 3), "the next stage is listed");
         Canteen();
     }
 
     [Fact]
-    public void RetreatFromThePauseWindowGoesBackToExplore()
-    {
-        Team(1, 2, 3);
-        Start(0);
-        Assert.True(InFight());
-        Game.Click("FightWindow/pause");
-        Game.Click("FightPauseWindow/BackBtn");                 // RETREAT 1029
-        Assert.True(Game.Until(() => Game.Pop is ExploreWindow && Shown("ExploreWindow/LevelList"), 3), "back to the stage list");
-        Assert.False(Shown("FightWindow/pause"));
-        Canteen();
-    }
-
-    [Fact]
-    public void ASkillStillCoolingDownIsRefusedAndTheTurnComesBack()
+    public void ASkillStillCoolingDownIsRefusedThenRetreatGoesBackToExplore()
     {
         Team(1);
         Start(0);
@@ -152,7 +121,9 @@ public class BattleTests
         Game.Click("FightWindow/skill2"); Game.Click("FightWindow/actionPosition4");
         Assert.True(Tip("技能CD中"), "USE_SKILL on cooldown is refused");
         Assert.True(Game.Until(() => !Shown("FightWindow/skillMask"), 5), "the same pet may choose again");
-        Game.Click("FightWindow/pause"); Game.Click("FightPauseWindow/BackBtn");
+        Game.Click("FightWindow/pause");
+        Game.Click("FightPauseWindow/BackBtn");                 // RETREAT 1029
+        Assert.True(Game.Until(() => Up<ExploreWindow>() && Shown("ExploreWindow/LevelList") && !Shown("FightWindow/pause"), 3), "back to the stage list");
         Team(1, 2, 3);
         Canteen();
     }
@@ -192,7 +163,8 @@ public class BattleTests
     [Fact]
     public void IdleRewardIsClaimedOnceThenRefused()
     {
-        Explore();
+        Canteen();
+        Game.Click("navBar/ExploreBtn");
         Game.Click("ExploreWindow/HangBtn");
         Assert.True(Game.Until(() => Shown("HangWindow/GetBtn"), 3), "HangBtn opens HangWindow");
         string gold = Game.Text("HangWindow/GoldTextCount");

@@ -106,7 +106,7 @@ public class CanteenTests
             Game.Click("FridgeItem/dish");
             put++;
         }
-        Assert.True(put > 0, "the refrigerator had dishes");
+        Assert.True(put > 0, "the refrigerator had dishes" + HGUIHost.Tree());
         Assert.Equal($"{before + put}/12", Game.Text("countText"));
         Game.Click("WarmStageWindow/confirmBtn");
         Assert.True(Game.Until(() => Stocked == before + put, 5), "1019 -> 2019 -> 1020 -> 2020 -> WarmStageController shows them");
