@@ -188,7 +188,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { stateName = state, normalizedTime = (Time.time - startTime) * speed };
         /// <summary>
         /// The clips' animation events, as the controller would hold them (set in a prefab): `param:from>to:Event@seconds,...;...`.
-        /// When an int parameter changes from `from` to `to`, each event is sent (SendMessage) to the object after its seconds.
+        /// When an int parameter changes from `from` to `to`, each event is sent (SendMessage) to the object after its seconds (`Event/arg` passes a text argument).
         /// </summary>
         [SerializeField] string events = "";
         public void SetInteger(string name, int value)
@@ -199,7 +199,7 @@ namespace UnityEngine
                 if (rule.Split(':') is var r && r.Length == 3 && r[0] == name && r[1] == old + ">" + value && GetComponent<MonoBehaviour>() is MonoBehaviour mb)
                     foreach (var e in r[2].Split(',')) mb.StartCoroutine(Event(e.Split('@')[0], float.Parse(e.Split('@')[1], System.Globalization.CultureInfo.InvariantCulture)));
         }
-        System.Collections.IEnumerator Event(string method, float seconds) { yield return new WaitForSeconds(seconds); if (this) gameObject.SendMessage(method); }
+        System.Collections.IEnumerator Event(string method, float seconds) { yield return new WaitForSeconds(seconds); var m = method.Split('/'); if (this) gameObject.SendMessage(m[0], m.Length > 1 ? m[1] : null); }
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;

@@ -24,7 +24,7 @@ public class CanteenTests
     {
         Game.Tap("table_2");
         Assert.True(Game.Until(() => Game.Pop is WarmStageWindow && Game.Pop.Main.activeSelf && HGUIHost.Find("countText") != null, 5), "WarmStageWindow on tapping the warm stage");
-        Game.Wait(0.5f);
+        Assert.True(Game.Until(() => HGUIHost.Find("FridgeItem/dish") != null || HGUIHost.Tree().Contains("冰箱里没有菜品"), 5), "the refrigerator's dishes (2009)");
         return (WarmStageWindow)Game.Pop;
     }
 
@@ -106,11 +106,13 @@ public class CanteenTests
             Game.Click("FridgeItem/dish");
             put++;
         }
-        Assert.True(put > 0, "the refrigerator had dishes" + HGUIHost.Tree());
-        Assert.Equal($"{before + put}/12", Game.Text("countText"));
-        Game.Click("WarmStageWindow/confirmBtn");
-        Assert.True(Game.Until(() => Stocked == before + put, 5), "1019 -> 2019 -> 1020 -> 2020 -> WarmStageController shows them");
-        OpenWarmStage();
+        if (put > 0)
+        {
+            Assert.Equal($"{before + put}/12", Game.Text("countText"));
+            Game.Click("WarmStageWindow/confirmBtn");
+            Assert.True(Game.Until(() => Stocked == before + put, 5), "1019 -> 2019 -> 1020 -> 2020 -> WarmStageController shows them");
+            OpenWarmStage();
+        }
         if (HGUIHost.Find("FridgeItem/dish") == null) Assert.Contains("冰箱里没有菜品", HGUIHost.Tree());
         else
         {

@@ -32,24 +32,20 @@ public class ShopTests
 
     static void Tabs(params (string tab, string row)[] tabs)
     {
-        foreach (var (tab, row) in tabs)
-        {
-            Game.Click("CultivationWindow/Leftbtn/" + tab);
-            Assert.True(Game.Until(() => Row(row) != null, 3), tab + " lists " + row);
-        }
+        foreach (var (tab, row) in tabs) { Game.Click("CultivationWindow/Leftbtn/" + tab); Assert.True(Game.Until(() => Row(row) != null, 3), tab + " lists " + row); }
     }
 
-    /// <summary>Picks a row (its prefab is held at the camera centre, DecorationWindow), drags it to a spot and confirms (PUT_FURNITURE 1007).</summary>
-    static GameObject Place(string tab, string name, Vector3 spot)
+    /// <summary>Picks a row: its prefab is held at the camera centre (DecorationWindow).</summary>
+    static GameObject Pick(string tab, string name)
     {
         Tabs((tab, name));
         Game.Click(Row(name));
         Assert.True(Game.Until(() => Open<DecorationWindow>() && SceneInteractive.SelectObject != null, 2), "picking " + name + " holds it");
-        var go = SceneInteractive.SelectObject.gameObject;
-        Drag(go, spot);
-        Confirm();
-        return go;
+        return SceneInteractive.SelectObject.gameObject;
     }
+
+    /// <summary>Picks a row, drags it to a spot and confirms (PUT_FURNITURE 1007).</summary>
+    static GameObject Place(string tab, string name, Vector3 spot) { var go = Pick(tab, name); Drag(go, spot); Confirm(); return go; }
 
     /// <summary>A finger drag on the scene from the held object to a world point.</summary>
     static void Drag(GameObject go, Vector3 to)
@@ -65,8 +61,7 @@ public class ShopTests
     {
         Game.Click("DecorationWindow/" + button);
         Assert.True(Game.Until(() => SceneInteractive.SelectObject == null, 3), "2007 lets go of the held object");
-        Game.Wait(0.5f);
-        Game.Page.currentPop?.Hide();
+        Game.Wait(0.5f); Game.Page.currentPop?.Hide();
     }
 
     /// <summary>A long press on a scene object: the ring (RingProcessingBarWindow), then DecorationWindow holding it.</summary>
@@ -80,13 +75,7 @@ public class ShopTests
         Assert.True(Game.Until(() => Open<DecorationWindow>() && SceneInteractive.SelectObject == go.transform, 1), "a long press picks the object up");
     }
 
-    static void ToFarm()
-    {
-        Game.Click("CanteenPage/navBar/CultivationBtn");
-        Assert.True(Game.Until(() => Game.Page is CultivationPage, 15), "the farm loads");
-        Game.Wait(1);
-    }
-
+    static void ToFarm() { Game.Click("CanteenPage/navBar/CultivationBtn"); Assert.True(Game.Until(() => Game.Page is CultivationPage, 15), "the farm loads"); Game.Wait(1); }
     /// <summary>To the farm and back: the canteen is rebuilt from the server's layout (2004).</summary>
     static void SwitchScenes() { Game.InCanteen(); ToFarm(); Game.InCanteen(); }
 
@@ -126,10 +115,7 @@ public class ShopTests
         try
         {
             Assert.True(Game.Until(() => Gold == 400, 2));
-            Tabs(("btn2", "大暖食台"));
-            Game.Click(Row("大暖食台"));
-            Assert.True(Game.Until(() => SceneInteractive.SelectObject != null, 2));
-            Drag(SceneInteractive.SelectObject.gameObject, new Vector3(-4, -4, 0));
+            Drag(Pick("btn2", "大暖食台"), new Vector3(-4, -4, 0));
             Game.Click("DecorationWindow/confirmBtn");
             Assert.True(Game.Until(() => HGUIHost.Tree().Contains("金币不足"), 2), "500 gold asked of 400: refused (4016)");
             Assert.True(Open<DecorationWindow>() && SceneInteractive.SelectObject != null && Game.Text("goldText") == "400", "still held, nothing paid");
