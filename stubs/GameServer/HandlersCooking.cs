@@ -100,7 +100,7 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>SPEED_UP_MAKING: type 1 uses a speed card, type 2 is the free speed-up (under a minute left).</summary>
+        /// <summary>SPEED_UP_MAKING: type 0 or 1 uses a speed card, type 2 is the free speed-up (under a minute left).</summary>
         [Req(1021)]
         static void SpeedUpMaking(Session s, JsonData req)
         {
@@ -110,7 +110,8 @@ namespace GameServer
             var c = p.Cooking.FirstOrDefault(x => x.Id == J.Int(d, "id"));
             if (c == null || c.OverTime <= Server.Now) { s.Error(2021, 4042); return; }
             long ms;
-            if (type == 1) { if (!p.Take(card, 1)) { s.Error(2021, 4060); return; } ms = CardMs(card); }
+            // the request's own note says type 0 is a speed card (the guide 401 sends 0); the speed-up window sends 1
+            if (type == 0 || type == 1) { if (!p.Take(card, 1)) { s.Error(2021, 4060); return; } ms = CardMs(card); }
             else if (type == 2) { if (c.OverTime - Server.Now > 60000) { s.Error(2021, 4043); return; } ms = long.MaxValue / 4; }
             else { s.Error(2021, 4064); return; }
             SpeedDish(p, c.MachineType, c.Id, ms);

@@ -94,7 +94,7 @@ namespace Host
 
         /// <summary>
         /// Scenes are not written: this makes only the objects of a scene that the code looks up by name
-        /// (the canteen's light and its tutorial customer).
+        /// (the canteen's light, its tutorial customer and the starter-pet pick).
         /// </summary>
         static void SceneObjects(string scene)
         {
@@ -102,6 +102,7 @@ namespace Host
             new GameObject("Global Light 2D").AddComponent<UnityEngine.Experimental.Rendering.Universal.Light2D>();
             var npc = UnityEngine.Object.Instantiate(huqiang.Data.ElementAsset.FindResource<GameObject>("prefabs.unity3d", "GuideNpc"));
             npc.name = "GuideNpc";
+            UnityEngine.Object.Instantiate(huqiang.Data.ElementAsset.FindResource<GameObject>("prefabs.unity3d", "RoyalThree")).name = "RoyalThree";
         }
 
         /// <summary>Runs frames for the given game time, in real time, so that the network keeps up.</summary>

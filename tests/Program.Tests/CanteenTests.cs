@@ -24,7 +24,7 @@ public class CanteenTests
     {
         Game.Tap("table_2");
         Assert.True(Game.Until(() => Game.Pop is WarmStageWindow && Game.Pop.Main.activeSelf && HGUIHost.Find("countText") != null, 5), "WarmStageWindow on tapping the warm stage");
-        Assert.True(Game.Until(() => HGUIHost.Find("FridgeItem/dish") != null || HGUIHost.Tree().Contains("冰箱里没有菜品"), 5), "the refrigerator's dishes (2009)");
+        Assert.True(Game.Until(() => HGUIHost.Find("FridgeItem/dish") != null || HGUIHost.Tree().Contains("冰箱里没有菜品"), 5), "the refrigerator's dishes (2009)\n" + HGUIHost.Tree());
         return (WarmStageWindow)Game.Pop;
     }
 
