@@ -49,6 +49,7 @@ namespace GameServer
                 var name = J.Str(t, "teamName");
                 if (!string.IsNullOrWhiteSpace(name)) team.Name = name;
             }
+            if (p.Teams.Any(t => t.Ids.Any(i => i != 0))) p.TeamSaves++;
             s.Send(2044, new { teamList = p.Teams.Select(t => p.TeamData(t)).ToList() });
         }
 

@@ -76,7 +76,7 @@ namespace GameServer
                 2 => p.Have(par),                                                                      // harvest an item
                 4 => p.Have(par) + p.Cooking.Count(c => c.ItemId == par),                              // cook a dish
                 5 => p.WarmStages.Values.Sum(w => w.Count(x => x != -1)),                              // serve dishes on a warm stage
-                7 => p.Teams.Select(x => x.Ids.Count(i => i != 0)).DefaultIfEmpty(0).Max(),            // team
+                7 => p.TeamSaves,                                                                      // team saved with pets (the starter team is full)
                 _ => null
             };
             if (now != null) { p.TaskBase.TryAdd(id, now.Value); return now.Value - p.TaskBase[id] >= val; }

@@ -22,7 +22,7 @@ namespace GameServer
         public readonly HashSet<int> TasksClaimed = new HashSet<int>();
         public readonly Dictionary<int, long> TasksDone = new Dictionary<int, long>();
         public readonly List<int> Guides = new List<int>();
-        public int SignStage = 1, SignNum, DrawCount, MailPushedTo;
+        public int SignStage = 1, SignNum, DrawCount, MailPushedTo, TeamSaves;
         public long SignTime;
         public Fight Fight;
         public readonly Random Rng = new Random(7);

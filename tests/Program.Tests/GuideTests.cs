@@ -2,8 +2,8 @@ using huqiang;
 using huqiang.Core.HGUI;
 using Xunit;
 
-/// <summary>The tutorials after the first two, walked from the canteen as a new player meets them.</summary>
-[Collection("game")]
+/// <summary>The tutorials, walked from the canteen one after another as a new player meets them.</summary>
+[Collection("guides")]
 public class GuideTests
 {
     static bool Visible(string path) => HGUIHost.Find(path)?.activeSelf == true;
@@ -30,7 +30,7 @@ public class GuideTests
     public void TheCookerAndBusinessGuidesAreWalkedToTheirAwards()
     {
         Game.InCanteen();
-        if (TaskManagger.Instance.ID == 101) new MailSigninTaskTests().TheFirstGuideLeadsToBuyingAChickenFarmAndClaimingTheTask();
+        new MailSigninTaskTests().TheFirstGuideLeadsToBuyingAChickenFarmAndClaimingTheTask();
         Assert.Equal(301, TaskManagger.Instance.ID);
         Walk("Guide_Cooker", "task001/click1", "task002/click2", "task003/click3", "task004/click4", "task005/click5", "task006/click6", "task007/click7",
              "GetItemWindow/Mask");

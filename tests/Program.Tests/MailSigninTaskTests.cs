@@ -63,8 +63,10 @@ public class MailSigninTaskTests
         Game.Click("SigninWindow/mask");
     }
 
-    /// <summary>Guide 101 (task 10001, place a chicken farm) from the canteen: an early claim is refused, then each step to the award.</summary>
-    [Fact]
+    /// <summary>
+    /// Guide 101 (task 10001, place a chicken farm) from the canteen: an early claim is refused, then each step to the award.
+    /// Run as the first part of GuideTests, so that the guides follow one another with nothing in between.
+    /// </summary>
     public void TheFirstGuideLeadsToBuyingAChickenFarmAndClaimingTheTask()
     {
         Game.InCanteen();
