@@ -30,6 +30,8 @@ public class GuideTests
     public void TheCookerAndBusinessGuidesAreWalkedToTheirAwards()
     {
         Game.InCanteen();
+        // the task button is off while the restaurant is closed (an earlier test may have closed it)
+        if ((HGUIHost.Find("CanteenPage/business") as HImage)?.Sprite?.name != "oc_1") Game.Click("CanteenPage/business");
         new MailSigninTaskTests().TheFirstGuideLeadsToBuyingAChickenFarmAndClaimingTheTask();
         Assert.Equal(301, TaskManagger.Instance.ID);
         Walk("Guide_Cooker", "task001/click1", "task002/click2", "task003/click3", "task004/click4", "task005/click5", "task006/click6", "task007/click7",
