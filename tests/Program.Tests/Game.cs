@@ -9,9 +9,6 @@ using huqiang.Core.HGUI;
 using huqiang.UIModel;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-[assembly: TestCollectionOrderer("GuidesLastOrderer", "Program.Tests")]
-
 /// <summary>
 /// One game for the whole test run, as the player's device would run it: the game server stand-in on a
 /// free local port, the boot scene from the start, the frame loop in real time. Tests share it, so each
@@ -19,12 +16,8 @@ using Xunit;
 /// </summary>
 public sealed class GameFixture : IDisposable
 {
-    static bool booted;
-
     public GameFixture()
     {
-        if (booted) return;
-        booted = true;
         Environment.SetEnvironmentVariable("PROGRAM_ROOT", Path.GetFullPath(Path.Combine(SourceDir(), "..", "..")));
         Environment.SetEnvironmentVariable("PROGRAM_DATA", Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N")));
         int port = FreePort(), udp = FreePort();
@@ -56,9 +49,6 @@ public sealed class GameFixture : IDisposable
 
 [CollectionDefinition("game")]
 public class GameCollection : ICollectionFixture<GameFixture> { }
-
-[CollectionDefinition("guides")]
-public class GuideCollection : ICollectionFixture<GameFixture> { }
 
 public static class Game
 {
@@ -112,14 +102,4 @@ public static class Game
         }
         Page.currentPop?.Hide();
     }
-}
-
-/// <summary>
-/// The guide walk leaves the new player inside a later tutorial, which holds the page's buttons; its collection
-/// runs after the others, on the same game.
-/// </summary>
-public class GuidesLastOrderer : Xunit.ITestCollectionOrderer
-{
-    public System.Collections.Generic.IEnumerable<Xunit.Abstractions.ITestCollection> OrderTestCollections(System.Collections.Generic.IEnumerable<Xunit.Abstractions.ITestCollection> collections)
-        => collections.OrderBy(c => c.DisplayName.Contains("guides"));
 }

@@ -63,10 +63,8 @@ public class MailSigninTaskTests
         Game.Click("SigninWindow/mask");
     }
 
-    /// <summary>
-    /// Guide 101 (task 10001, place a chicken farm) from the canteen: an early claim is refused, then each step to the award.
-    /// Run as the first part of GuideTests, so that the guides follow one another with nothing in between.
-    /// </summary>
+    /// <summary>Guide 101 (task 10001, place a chicken farm) from the canteen: an early claim is refused, then each step to the award.</summary>
+    [Fact]
     public void TheFirstGuideLeadsToBuyingAChickenFarmAndClaimingTheTask()
     {
         Game.InCanteen();
@@ -96,7 +94,7 @@ public class MailSigninTaskTests
             "the re-sent 1049 opens task 10002 and guide 201");
 
         // Guide 201 (harvest chicken) to its claim too, so the tests after this one meet guide 301 (which, like 101, leaves the farm's windows alone).
-        // Its own speed-up step sends 1033 with type 0, which the server stand-in refuses (4064); the window's card row speeds the run instead.
+        // The run is sped up through the speed-up window's card row.
         const string P = "Guide_Production/";
         foreach (var step in new[] { "task001/GotoTask", "task002/handclick", "task003/production", "task004/speed", "card", "task006/closespeed", "task007/harvest",
                                      "mask", "task008/RestaurantBtn", "task009/taskBtn", "task010/getaward", "mask" })
