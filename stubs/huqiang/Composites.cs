@@ -122,28 +122,39 @@ namespace huqiang.UIComposite
         }
     }
 
-    /// <summary>A text input: InputString is shown in its HText; the host's input command types into it.</summary>
-    public class InputBox : CompositeBase
+    /// <summary>A composite whose text is kept here and shown in its own HText or the first one below it.</summary>
+    public class TextComposite : CompositeBase
     {
         string text = "";
-        public UserEvent InputEvent;
-        public Action<InputBox> OnDone, OnSubmit, OnValueChanged;
-        public string InputString
+        HText Label => Main as HText ?? Main?.GetComponentInChildren<HText>();
+        protected string Shown
         {
             get => text;
             set
             {
                 text = value ?? "";
-                var t = Main as HText ?? Main?.GetComponentInChildren<HText>();
+                var t = Label;
                 if (t != null) t.Text = text;
             }
         }
         public override void Initial(UIElement main, LayoutNode spec)
         {
             base.Initial(main, spec);
-            InputEvent = EnsureEvent();
-            var t = main as HText ?? main.GetComponentInChildren<HText>();
+            var t = Label;
             if (t != null) text = t.Text;
+        }
+    }
+
+    /// <summary>A text input: InputString is shown in its HText; the host's input command types into it.</summary>
+    public class InputBox : TextComposite
+    {
+        public UserEvent InputEvent;
+        public Action<InputBox> OnDone, OnSubmit, OnValueChanged;
+        public string InputString { get => Shown; set => Shown = value; }
+        public override void Initial(UIElement main, LayoutNode spec)
+        {
+            base.Initial(main, spec);
+            InputEvent = EnsureEvent();
         }
         /// <summary>Typing then confirming: OnValueChanged, then OnSubmit (or OnDone if there is no OnSubmit).</summary>
         public void Type(string s)

@@ -116,25 +116,9 @@ namespace huqiang.Core.HGUI
     }
 
     /// <summary>A text area: writes its Text into its own HText or the first one below it.</summary>
-    public class TextBox : CompositeBase
+    public class TextBox : huqiang.UIComposite.TextComposite
     {
-        string text = "";
-        public string Text
-        {
-            get => text;
-            set
-            {
-                text = value ?? "";
-                var t = Main as HText ?? Main?.GetComponentInChildren<HText>();
-                if (t != null) t.Text = text;
-            }
-        }
-        public override void Initial(UIElement main, LayoutNode spec)
-        {
-            base.Initial(main, spec);
-            var t = main as HText ?? main.GetComponentInChildren<HText>();
-            if (t != null) text = t.Text;
-        }
+        public string Text { get => Shown; set => Shown = value; }
     }
 
     /// <summary>The UI canvas holder. Its Update drives queued thread work, animations and the current page.</summary>
