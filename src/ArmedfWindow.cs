@@ -1758,6 +1758,7 @@ public class ArmedfWindow : PopWindow
                 break;
             case "Hide":
                 CloseWindow(false);
+                Hide();
                 break;
             case "selectAni":
                 PitLevelWindowAniHide((bool)dat);

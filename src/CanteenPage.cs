@@ -1260,8 +1260,8 @@ public class CanteenPage : UIPage
 
                 MainScript.Instance.DelaySendMsg(LitJson.JsonMapper.ToJson(gET_MY_ANIMAL));
          
-                // The callback is static on ArmedfWindow. mvpid is set only by "FightEquipBtn", so
-                // the level callback sends the last id stored there.
+                // The callback is static on ArmedfWindow. This keeps the pet id for FightLevelBtnBack.
+                mvpid = (int)dat;
                 ArmedfWindow.FightLevelBtnCallback = FightLevelBtnBack;
                 break;
             //装备

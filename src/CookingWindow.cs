@@ -591,6 +591,7 @@ public class CookingWindow : PopWindow
             isCountdown = false;
             view.countdownText.Text = "00:00:00";
             view.FillImage.FillAmount = 0;
+            food1 = null;
         }
     }
 

@@ -758,6 +758,7 @@ public class CultivationPage : UIPage
                 mvpReq.data = new RGET_MY_ANIMAL();
                 TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(mvpReq));
                 MainScript.Instance.DelaySendMsg(JsonMapper.ToJson(mvpReq));
+                mvpid = (int)dat;
                 ArmedfWindow.FightLevelBtnCallback = FightLevelBtnBack;
                 break;
             case "FightEquipBtn":

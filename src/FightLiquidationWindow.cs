@@ -91,7 +91,7 @@ public class FightLiquidationWindow : PopWindow
 			{
 				if (mvp != null)
 					GameObject.Destroy(mvp);
-				UIPage.CurrentPage.Cmd("FightLevelBtn", null);
+				UIPage.CurrentPage.Cmd("FightLevelBtn", fightInfo.data.mvpId);
 				UIBase.ClearUI();
 			};
 			view.equipBtn.Click = (o, e) =>

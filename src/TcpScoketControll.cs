@@ -1218,7 +1218,7 @@ public class TcpScoketControll
                     if(TaskManagger.Instance.curentWindow != null)
                     {
                         TaskManagger.Instance.CloseCurWindow();
-                        TaskManagger.Instance.curentWindow.Dispose();
+                        TaskManagger.Instance.ReSetId();
                     }
                     ReceiveTaskAward data = JsonMapper.ToObject<ReceiveTaskAward>(msg);
                     var w = new GetItemWindow();
@@ -1281,6 +1281,8 @@ public class TcpScoketControll
                                 break;
                             case AdvertType.SPEED:
                                 Debug.Log("加速已完成");
+                                if (UIPage.CurrentPage.currentPop != null)
+                                    UIPage.CurrentPage.currentPop.Cmd(2065, data);
                                 break;
                             case AdvertType.MONEY_DOUBLE:
                                 UIPage.CurrentPage.Cmd(2065);

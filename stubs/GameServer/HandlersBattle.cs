@@ -87,7 +87,9 @@ namespace GameServer
             int sceneId = J.Int(d, "sceneId");
             var scene = Tables.Find("场景.csv", "sceneId", sceneId);
             if (scene == null) { s.Error(2023, E_NO_SCENE); return; }
-            if (sceneId > Math.Max(p.PlotLevel, 1000) + 1) { s.Error(2023, E_LOCKED); return; }
+            // The game lists one stage past the cleared one (ExploreWindow: plotLevel − 999 stages from 1001), so the
+            // table's last stage stays locked: clearing it would list a stage that the tables lack.
+            if (sceneId > Math.Max(p.PlotLevel, 1000) + 1 || Tables.Find("场景.csv", "sceneId", sceneId + 1) == null) { s.Error(2023, E_LOCKED); return; }
             if (p.Spirit < Tables.Int(scene, "number")) { s.Error(2023, E_SPIRIT); return; }
             var team = p.Teams.FirstOrDefault(t => t.Index == J.Int(d, "indexNum")) ?? p.Teams.FirstOrDefault();
             var pets = (team?.Ids ?? new List<int>()).Select(p.PetById).Where(x => x != null).ToList();

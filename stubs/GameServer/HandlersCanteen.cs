@@ -10,13 +10,14 @@ namespace GameServer
     {
         static readonly Random Rnd = new Random();
 
-        /// <summary>BUSINESSDATA: open (1) or close (0) the restaurant; closing sends the unpaid customers away.</summary>
+        /// <summary>BUSINESSDATA: open (1) or close (0) the restaurant; the customers waiting to pay keep their place
+        /// (the game still sends them to pay after closing), and the game reads the status from the account it is sent.</summary>
         [Req(1055)]
         static void Business(Session s, JsonData req)
         {
             s.P.Status = J.Int(req["data"], "status") == 1 ? 1 : 0;
-            if (s.P.Status == 0) s.P.WaitPay.Clear();
             s.Send(2055, new { status = s.P.Status });
+            s.PushAccount();
         }
 
         /// <summary>GET_CUSTOMER_DATA: customers from 顾客表 whose minLv the player has (none while closed).</summary>

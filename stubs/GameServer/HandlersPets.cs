@@ -8,7 +8,7 @@ namespace GameServer
 {
     public static partial class Handlers
     {
-        const int E_NO_DIAMOND = 4046, E_NO_PET = 4052, E_NO_FRAGMENT = 4053, E_NO_MATERIAL = 4070, E_LUCK_TYPE = 4069,
+        const int E_NO_PET = 4052, E_NO_FRAGMENT = 4053, E_NO_MATERIAL = 4070, E_LUCK_TYPE = 4069,
             E_NO_TEAM = 4081, E_REPEAT = 4082, E_NO_EQUIP = 4084, E_OCCUPATION = 4091, E_BAD_ANIMAL = 4092, E_MAX_STAR = 4093,
             E_NAME = 4112, E_DATA = 4005;
 
@@ -43,11 +43,11 @@ namespace GameServer
             {
                 int index = J.Int(t, "indexNum");
                 var team = p.Teams.FirstOrDefault(x => x.Index == index);
-                if (team == null) p.Teams.Add(team = new TeamRec { Id = p.Teams.Count == 0 ? 1 : p.Teams.Max(x => x.Id) + 1, Index = index });
+                // the request carries the name the game last read; a team keeps the name that UPDATE_NICK_NAME (1042) set
+                var name = J.Str(t, "teamName");
+                if (team == null) p.Teams.Add(team = new TeamRec { Id = p.Teams.Count == 0 ? 1 : p.Teams.Max(x => x.Id) + 1, Index = index, Name = string.IsNullOrWhiteSpace(name) ? "队伍1" : name });
                 var ids = J.Ints(t, "ids");
                 for (int i = 0; i < 5; i++) team.Ids[i] = i < ids.Count ? ids[i] : 0;
-                var name = J.Str(t, "teamName");
-                if (!string.IsNullOrWhiteSpace(name)) team.Name = name;
             }
             if (p.Teams.Any(t => t.Ids.Any(i => i != 0))) p.TeamSaves++;
             s.Send(2044, new { teamList = p.Teams.Select(t => p.TeamData(t)).ToList() });
@@ -162,7 +162,7 @@ namespace GameServer
             if (row == null) { s.Error(2025, E_LUCK_TYPE); return; }
             var costs = Tables.Str(row, one ? "oneLuckyDraw" : "multipleLotteryDraw").Split(new[] { "||" }, System.StringSplitOptions.RemoveEmptyEntries)
                 .Select(c => c.Split('=')).Where(c => c.Length == 2).Select(c => (id: int.Parse(c[0]), n: int.Parse(c[1]))).ToList();
-            if (!costs.Any(c => p.Take(c.id, c.n))) { s.Error(2025, E_NO_DIAMOND); return; }
+            if (!costs.Any(c => p.Take(c.id, c.n))) { s.Error(2025, E_NO_MATERIAL); return; } // the code the game's draw lock waits for
             var pool = Tables.Rows("场景掉落预览表.csv").Where(r => Tables.Int(r, "previewId") == Tables.Int(row, "previewId")).ToList();
             if (pool.Count == 0) { s.Error(2025, E_LUCK_TYPE); return; }
             var list = new List<object>();

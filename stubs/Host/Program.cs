@@ -31,7 +31,8 @@ namespace Host
             Frames(0.5f);
             while (true)
             {
-                if (lines.TryTake(out string cmd, (int)(FrameTime * 1000)))
+                int due = (int)Math.Max(0, (next - clock.Elapsed.TotalSeconds) * 1000);
+                if (lines.TryTake(out string cmd, due))
                 {
                     if (!Command(cmd)) break;
                 }
@@ -105,13 +106,23 @@ namespace Host
             UnityEngine.Object.Instantiate(huqiang.Data.ElementAsset.FindResource<GameObject>("prefabs.unity3d", "RoyalThree")).name = "RoyalThree";
         }
 
-        /// <summary>Runs frames for the given game time, in real time, so that the network keeps up.</summary>
+        static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        /// <summary>Real time (seconds on the clock) at which the next frame is due.</summary>
+        static double next;
+
+        /// <summary>
+        /// Runs frames for the given game time, in real time, so that the network keeps up: each frame waits
+        /// for its due time on the clock, so game time follows real time whether or not commands come.
+        /// </summary>
         public static void Frames(float seconds)
         {
             for (float t = 0; t < seconds; t += FrameTime)
             {
+                double wait = next - clock.Elapsed.TotalSeconds;
+                if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
+                else if (wait < -1) next = clock.Elapsed.TotalSeconds; // after a long stall (a start-up, a debugger) go on from now
                 Engine.Frame(FrameTime);
-                Thread.Sleep((int)(FrameTime * 1000));
+                next += FrameTime;
             }
         }
 
@@ -176,7 +187,7 @@ namespace Host
             // A uGUI button in the scene (a line's countdown) takes the touch through the event system.
             if (go.GetComponent<UnityEngine.EventSystems.IPointerClickHandler>() is UnityEngine.EventSystems.IPointerClickHandler handler)
             {
-                handler.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+                HGUIHost.Fire(() => handler.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current)));
                 Frames(FrameTime * 3);
                 return true;
             }

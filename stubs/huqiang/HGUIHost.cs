@@ -1,5 +1,5 @@
 // Stand-in for the HGUI UI framework (huqiang): HGUIHost, the typed commands of the start (tree, click, input,
-// press, drag, pointer down/up) acting on the element tree under the canvas.
+// press, drag, pointer down/up) acting on the element tree under the canvas, and the scene objects that tap reaches.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,11 +44,19 @@ namespace huqiang
             if (canvas == null) return sb.ToString();
             foreach (var (path, e) in Walk(canvas, ""))
             {
-                sb.Append('\n').Append(path).Append(' ').Append(e.composite != null ? e.composite.GetType().Name : e.GetType().Name);
+                var at = e.GlobalPosition;
+                sb.Append('\n').Append(path).Append(' ').Append(e.composite != null ? e.composite.GetType().Name : e.GetType().Name)
+                  .Append(" @").Append(Math.Round(at.x)).Append(',').Append(Math.Round(at.y));
                 var text = e.Content;
                 if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
                 if (e.userEvent != null) sb.Append(e.userEvent.forbid ? " [click forbid]" : " [click]");
             }
+            // The scene objects that `tap` can reach: an enabled 2D collider, or a uGUI button or click handler.
+            var touchable = Engine.SceneObjects().Where(g => g.activeInHierarchy && g.GetComponents<Component>().Any(c =>
+                c is Collider2D col ? col.enabled : c is UnityEngine.EventSystems.IPointerClickHandler && (!(c is Behaviour b) || b.isActiveAndEnabled)));
+            sb.Append("\nscene:");
+            foreach (var g in touchable.GroupBy(g => g.name))
+                sb.Append(' ').Append(g.Key).Append(g.Count() > 1 ? " x" + g.Count() : "");
             return sb.ToString();
         }
 
@@ -79,9 +87,7 @@ namespace huqiang
             var ev = EventOf(path);
             if (ev == null) return false;
             var p = Pos(ev);
-            ev.OnPointerDown(p);
-            ev.OnPointerUp(p, true);
-            return true;
+            return Fire(() => { ev.OnPointerDown(p); ev.OnPointerUp(p, true); });
         }
 
         /// <summary>Types text into an InputBox (the element, or one below it) and confirms it.</summary>
@@ -90,8 +96,7 @@ namespace huqiang
             var e = Find(path);
             var box = e?.composite as InputBox ?? (e == null ? null : Below(e).Select(x => x.composite).OfType<InputBox>().FirstOrDefault());
             if (box == null) return false;
-            box.Type(text);
-            return true;
+            return Fire(() => box.Type(text));
         }
         static IEnumerable<UIElement> Below(UIElement e) { foreach (var c in e.child) { yield return c; foreach (var x in Below(c)) yield return x; } }
 
@@ -101,9 +106,8 @@ namespace huqiang
             var ev = EventOf(path);
             if (ev == null) return false;
             var p = Pos(ev);
-            ev.OnPointerDown(p);
             presses.Add(new PressState { ev = ev, start = Time.time, end = Time.time + seconds, pos = p });
-            return true;
+            return Fire(() => ev.OnPointerDown(p));
         }
 
         /// <summary>Drags from the element by (dx, dy) canvas units: PointerDown, Drag, DragEnd, PointerUp
@@ -115,16 +119,18 @@ namespace huqiang
             var p = Pos(ev);
             var d = new Vector2(dx, dy);
             var half = ev.Context.SizeDelta / 2;
-            ev.OnPointerDown(p);
-            ev.OnDrag(p + d, d);
-            if (Math.Abs(dx) > half.x || Math.Abs(dy) > half.y)
+            return Fire(() =>
             {
-                ev.PointerLeave?.Invoke(ev, new UserAction { CanPosition = p + d, isPressed = true });
-                ev.OnDrag(p + d, Vector2.zero);
-            }
-            ev.OnDragEnd(p + d, d);
-            ev.OnPointerUp(p + d, false);
-            return true;
+                ev.OnPointerDown(p);
+                ev.OnDrag(p + d, d);
+                if (Math.Abs(dx) > half.x || Math.Abs(dy) > half.y)
+                {
+                    ev.PointerLeave?.Invoke(ev, new UserAction { CanPosition = p + d, isPressed = true });
+                    ev.OnDrag(p + d, Vector2.zero);
+                }
+                ev.OnDragEnd(p + d, d);
+                ev.OnPointerUp(p + d, false);
+            });
         }
 
         /// <summary>A pointer going down at a canvas position on the element's event (held until PointerUp).</summary>
@@ -132,17 +138,15 @@ namespace huqiang
         {
             var ev = EventOf(path);
             if (ev == null) return false;
-            ev.OnPointerDown(new Vector2(canvasPos.x, canvasPos.y));
             presses.Add(new PressState { ev = ev, start = Time.time, end = float.MaxValue, pos = canvasPos });
-            return true;
+            return Fire(() => ev.OnPointerDown(new Vector2(canvasPos.x, canvasPos.y)));
         }
         public static bool PointerUp(string path, Vector3 canvasPos, bool click)
         {
             var ev = EventOf(path);
             if (ev == null) return false;
             presses.RemoveAll(p => p.ev == ev);
-            ev.OnPointerUp(new Vector2(canvasPos.x, canvasPos.y), click);
-            return true;
+            return Fire(() => ev.OnPointerUp(new Vector2(canvasPos.x, canvasPos.y), click));
         }
 
         /// <summary>Per frame: keeps PressTime in step with game time and ends timed presses.</summary>
@@ -152,8 +156,19 @@ namespace huqiang
             {
                 p.ev.PressTime = DateTime.Now.Ticks - (long)((Time.time - p.start) * 1e7);
                 p.ev.RawPosition = p.pos;
-                if (Time.time >= p.end) { presses.Remove(p); p.ev.OnPointerUp(p.pos, false); }
+                if (Time.time >= p.end) { presses.Remove(p); Fire(() => p.ev.OnPointerUp(p.pos, false)); }
             }
+        }
+
+        /// <summary>
+        /// Runs a touch's event handlers as Unity's player does: an exception thrown by a handler is logged and the
+        /// game goes on with the next frame. True: the touch was delivered.
+        /// </summary>
+        public static bool Fire(Action handlers)
+        {
+            try { handlers(); }
+            catch (Exception e) { Debug.LogException(e); }
+            return true;
         }
     }
 }

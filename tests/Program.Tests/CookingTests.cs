@@ -32,7 +32,7 @@ public class CookingTests
         return Paths.Last(p => p.EndsWith("/name") && p.Contains("speedUpY") && Game.Text(p) == name).Replace("/name", "");
     }
 
-    /// <summary>Drags the dish's card from the strip onto the cooker's trigger (HGUIHost.Drag; the host has no typed drag).</summary>
+    /// <summary>Drags the dish's card from the strip onto the cooker's trigger, by the offset between their positions, as the typed `drag` does.</summary>
     static void Drag(string dish)
     {
         string card = Paths.First(p => p.EndsWith("/itemName") && Game.Text(p) == dish).Replace("/itemName", "/itembg");
