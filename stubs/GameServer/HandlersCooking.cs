@@ -128,8 +128,12 @@ namespace GameServer
             if (st == 1)
             {
                 int machine = J.Int(b, "machineType"), id = J.Int(b, "id");
+                var dish = p.Cooking.FirstOrDefault(x => x.Id == id);
                 SpeedDish(p, machine, id, ms);
                 o["machineType"] = machine; o["id"] = id;
+                // the ad's item, as in its other replies: the dish it sped up (CookingWindow hands the reply to the
+                // GetItemWindow it kept from a harvest before it rebuilds its list)
+                if (dish != null) o["item"] = JsonMapper.ToObject(JsonMapper.ToJson(new { itemId = dish.ItemId, count = 1 }));
                 o["speedUpMakingRsp"] = JsonMapper.ToObject(JsonMapper.ToJson(new { list = Dishes(p, Player.MachineType(machine)) }));
             }
             else

@@ -44,12 +44,13 @@ namespace huqiang
             if (canvas == null) return sb.ToString();
             foreach (var (path, e) in Walk(canvas, ""))
             {
-                var at = e.GlobalPosition;
-                sb.Append('\n').Append(path).Append(' ').Append(e.composite != null ? e.composite.GetType().Name : e.GetType().Name)
-                  .Append(" @").Append(Math.Round(at.x)).Append(',').Append(Math.Round(at.y));
+                sb.Append('\n').Append(path).Append(' ').Append(e.composite != null ? e.composite.GetType().Name : e.GetType().Name);
                 var text = e.Content;
                 if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
                 if (e.userEvent != null) sb.Append(e.userEvent.forbid ? " [click forbid]" : " [click]");
+                // the position in canvas units, as drag takes its offsets
+                var at = e.GlobalPosition;
+                sb.Append(" @").Append(Math.Round(at.x)).Append(',').Append(Math.Round(at.y));
             }
             // The scene objects that `tap` can reach: an enabled 2D collider, or a uGUI button or click handler.
             var touchable = Engine.SceneObjects().Where(g => g.activeInHierarchy && g.GetComponents<Component>().Any(c =>

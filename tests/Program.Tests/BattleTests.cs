@@ -141,8 +141,28 @@ public class BattleTests
         Assert.Equal("变强途径", Game.Text("FightLiquidationWindow/awardText"));
         Game.Click("FightLiquidationWindow/levelBtn");          // FightLevelBtn -> 1043 + 1027 -> ArmedfWindow
         Assert.True(Game.Until(() => Formation?.animals != null && Shown("PitLevelWindow/close"), 5), "levelBtn opens the formation at a seat");
+        Assert.False(Tip("找不到对应的神奇生物"), "1052 asks for the MVP (not pet 0)");
         Game.Click("PitLevelWindow/close");
         Team(1, 2, 3);
+        Canteen();
+    }
+
+    [Fact]
+    public void ClearingStage1002ListsTheTablesLastStageLocked()
+    {
+        Canteen();
+        if (Account.plotLevel < 1001) { Team(1, 2, 3); Start(0); Assert.True(InFight()); FightToTheEnd(); Canteen(); }
+        Team(1, 2, 3);
+        Start(1);
+        Assert.True(InFight());
+        FightToTheEnd();
+        Assert.True(Shown("FightLiquidationWindow/win"), "three pets beat stage 1002");
+        Game.Click("FightLiquidationWindow/mask");              // the list is built again: 1001 to 1003
+        Assert.True(Game.Until(() => Up<ExploreWindow>() && Game.Text("LevelList/ItemView#2/level") == "森林尽头", 3), "the last stage of 场景.csv is listed");
+        Start(2);
+        Assert.True(Tip("错误码为UNLOCK_LEVEL"), "the table's last stage stays locked (4111)");
+        Assert.False(Game.Pop is FightWindow);
+        Game.Click("FightPreviewWindow/BackBtn");
         Canteen();
     }
 

@@ -14,8 +14,23 @@ public class CanteenTests
     static void InCanteen(bool open)
     {
         Game.InCanteen();
-        if (IsOpen != open) Game.Click("CanteenPage/business");
+        if (IsOpen != open)
+        {
+            Game.Click("CanteenPage/business");
+            Assert.True(Game.Until(() => UserInfo.Instance.userData.data.accountData.status == (open ? 1 : 0), 2), "the account (3008) brings the new status");
+        }
         Assert.Equal(open, IsOpen);
+    }
+
+    /// <summary>Closed, with a dish on the warm stage for the customers.</summary>
+    static void Stock()
+    {
+        InCanteen(false);
+        if (Stocked > 0) return;
+        OpenWarmStage();
+        Game.Click("FridgeItem/dish");
+        Game.Click("WarmStageWindow/confirmBtn");
+        Assert.True(Game.Until(() => Stocked > 0, 5), "a dish on the warm stage");
     }
 
     static Customer[] Inside => Object.FindObjectsOfType<Customer>().Where(c => c.ps != CustomerState.Default && c.ps != CustomerState.Leave).ToArray();
@@ -44,14 +59,7 @@ public class CanteenTests
     [Fact]
     public void LeafletAdBringsCustomersWhoTakeADishEatAndPayGold()
     {
-        InCanteen(false);
-        if (Stocked == 0)
-        {
-            OpenWarmStage();
-            Game.Click("FridgeItem/dish");
-            Game.Click("WarmStageWindow/confirmBtn");
-            Assert.True(Game.Until(() => Stocked > 0, 5), "a dish on the warm stage");
-        }
+        Stock();
         InCanteen(true);
         int gold = UserInfo.Instance.userData.data.accountData.gold;
         Game.Tap("FCCat");
@@ -71,16 +79,19 @@ public class CanteenTests
     [Fact]
     public void ClosingSendsTheCustomersOutAndLocksTaskSigninAndAdButtons()
     {
+        Stock();
         InCanteen(true);
         Game.Tap("FCCat");
         Assert.True(Game.Until(() => Game.Pop is Leaflet, 3));
         Game.Click("Leaflet/adBt");
         Assert.True(Game.Until(() => Object.FindObjectsOfType<Customer>().Any(c => c.ps == CustomerState.Default), 10), "customers come");
         Game.Tap(Object.FindObjectsOfType<Customer>().First(c => c.ps == CustomerState.Default).name);
-        Assert.True(Game.Until(() => Inside.Length > 0, 10), "a customer inside");
+        Assert.True(Game.Until(() => Inside.Any(c => c.ps == CustomerState.Eat || c.ps == CustomerState.Pay), 45), "a customer holds a dish (1036)");
+        int gold = UserInfo.Instance.userData.data.accountData.gold;
         Game.Click("CanteenPage/business");
         Assert.False(IsOpen);
         Assert.True(Game.Until(() => Inside.All(c => c.ps == CustomerState.Pay), 2), "everyone inside is sent out (one eating pays first)");
+        Assert.True(Game.Until(() => UserInfo.Instance.userData.data.accountData.gold > gold, 20), "the one holding a dish pays after the closing (1038)");
         foreach (var button in new[] { "CanteenPage/task", "CanteenPage/signin", "CanteenPage/adbt" })
         {
             Game.Click(button);

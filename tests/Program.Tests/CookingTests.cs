@@ -127,7 +127,10 @@ public class CookingTests
         Assert.Equal("已拥有 1", Game.Text(card + "/data"));
         Game.Click(SpeedRow("广告加速") + "/button");
         Game.Wait(1);
+        Assert.Equal("00:00:00", Countdown);              // 2065 rebuilds the cooking list: the dish is done at once
         Game.Click(Paths.Last(p => p.Contains("/SpeedUpWindow") && p.EndsWith("/close")));
+        Drag("鸡肉饭");
+        Assert.True(Game.Until(() => Countdown != "00:00:00", 2), "the next dish counts down its own time");
         Game.Click("CookingWindow/harvest");
         Assert.True(Game.Until(() => Game.Text("GetItemWindow/ScrollY/ItemView/name") == "鸡肉饭", 2), "the ad (1067 type 5) finished the dish on the server");
         Game.Click("GetItemWindow/Mask");

@@ -116,6 +116,7 @@ public class CultivationTests
         }
         float left = Line.GetTime(), at = Time.time;
         Game.Click(SpeedRow("广告加速") + "/button");
+        Assert.True(Game.Until(() => Line.GetTime() <= 1, 2), "2065 ends the line's countdown at once");
         Game.Click("SpeedUpWindow/close");
         Game.InCanteen();
         Game.Click("CultivationBtn");

@@ -105,5 +105,6 @@ public class MailSigninTaskTests
             Game.Click(path);
         }
         Assert.True(Game.Until(() => TaskManagger.Instance.ID == 301 && Game.Text("CanteenPage/task/taskText").EndsWith("购买电饭锅"), 5), "task 10003 and guide 301 follow");
+        Assert.False(Shows("Guide_Production/"), "the claim ends guide 201: none of its panels is left");
     }
 }

@@ -46,12 +46,12 @@ public class PetTests
         OpenFormation();
         var before = Team;
         string name = "队" + System.Environment.TickCount % 1000;
+        Game.Click(Bag(before[0]));
+        Game.Click("ArmedfWindow/pit2");                  // the two pets change seats (the team keeps the old name)
+        Game.Wait(0.5f);
         Game.Input("ArmedfWindow/rename", name);          // 1042 type 2 -> 2042 -> 1027
         Game.Wait(1);
-        Game.Click(Bag(before[0]));
-        Game.Click("ArmedfWindow/pit2");                  // the two pets change seats
-        Game.Wait(0.5f);
-        CloseFormation();                                 // 1044
+        CloseFormation();                                 // 1044 carries the old name; the team keeps the new one
         OpenFormation();
         Assert.Equal(name, Game.Text("ArmedfWindow/teamName"));
         Assert.Equal(new[] { before[1], before[0] }.Concat(before.Skip(2)), Team);
@@ -67,6 +67,10 @@ public class PetTests
         Game.Click("ArmedfWindow/RestaurantBtn");
         Game.Click("TipButtonWindow/cancel");             // TipButtonWindow guards the close
         Assert.True(Formation.Main.activeSelf, "the formation stays open");
+        Game.Click("ArmedfWindow/RestaurantBtn");
+        Game.Click("TipButtonWindow/confirm");            // "Hide": closed as it is
+        Assert.True(Game.Until(() => !Formation.Main.activeSelf && HGUIHost.Find("navBar/MagicalCreaturesBtn") != null, 3), "confirm closes the formation");
+        OpenFormation();
         Game.Click(Bag(before[0])); Game.Click("ArmedfWindow/pit1");
         CloseFormation();
         OpenFormation();
@@ -118,6 +122,9 @@ public class PetTests
         Game.Click("EquipmentWindow/disboard");
         Assert.True(Tip("没有找到对应的装备"), "taking off an empty slot is refused");
         Game.Click("EquipmentWindow/close");
+        Game.Click(D("Equipment6"));                      // a second EquipmentWindow, with nothing of this kind to choose
+        Game.Click("EquipmentWindow#1/replace");          // throws in the game (no gear chosen): logged, the game goes on
+        Game.Click("EquipmentWindow#1/close");
         CloseDetails();
     }
     [Fact]
@@ -154,11 +161,10 @@ public class PetTests
         Game.Click("TenEvenWindow/mask"); Game.Click("TenEvenWindow/mask");  // skip the show, then leave
         Assert.True(Game.Until(() => Game.Pop is WithdrawalCardWindow, 2), "back to the egg machine");
         Game.Click("TenCompanies");                       // fewer than ten eggs left
-        Assert.True(Tip("没有钻石"), "the draw is refused");
+        Assert.True(Tip("没有足够的材料"), "the draw is refused (4070)");
         Assert.IsType<WithdrawalCardWindow>(Game.Pop);
-        Assert.True(Tip("抽卡超时", 5), "the machine unlocks after its wait");
-        Game.Click("WithdrawalCardWindow/MagicalCreaturesBtn");
-        Assert.True(Game.Until(() => Formation?.animals != null && Formation.animals.data.list.Count > pets, 5), "the new pet is in the bag");
+        Game.Click("WithdrawalCardWindow/MagicalCreaturesBtn"); // the refusal releases the draw lock at once
+        Assert.True(Game.Until(() => Formation?.animals != null && Formation.animals.data.list.Count > pets, 2), "the new pet is in the bag");
         Game.Wait(0.5f);
         CloseFormation();
     }
