@@ -107,8 +107,9 @@ namespace huqiang
             var ev = EventOf(path);
             if (ev == null) return false;
             var p = Pos(ev);
+            Fire(() => ev.OnPointerDown(p));
             presses.Add(new PressState { ev = ev, start = Time.time, end = Time.time + seconds, pos = p });
-            return Fire(() => ev.OnPointerDown(p));
+            return true;
         }
 
         /// <summary>Drags from the element by (dx, dy) canvas units: PointerDown, Drag, DragEnd, PointerUp
@@ -139,8 +140,9 @@ namespace huqiang
         {
             var ev = EventOf(path);
             if (ev == null) return false;
+            Fire(() => ev.OnPointerDown(new Vector2(canvasPos.x, canvasPos.y)));
             presses.Add(new PressState { ev = ev, start = Time.time, end = float.MaxValue, pos = canvasPos });
-            return Fire(() => ev.OnPointerDown(new Vector2(canvasPos.x, canvasPos.y)));
+            return true;
         }
         public static bool PointerUp(string path, Vector3 canvasPos, bool click)
         {
