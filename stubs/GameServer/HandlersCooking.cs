@@ -89,15 +89,15 @@ namespace GameServer
             return long.Parse(m.Groups[1].Value) * unit;
         }
 
-        /// <summary>Shortens a dish (and the dishes queued after it on that machine) by ms.</summary>
-        static bool SpeedDish(Player p, int machine, int id, long ms)
+        /// <summary>Shortens a dish (and the dishes queued after it on that machine) by ms; returns the dish (null if none).</summary>
+        static Cook SpeedDish(Player p, int machine, int id, long ms)
         {
             int t = Player.MachineType(machine);
             var c = p.Cooking.FirstOrDefault(x => x.Id == id && (t == 0 || x.MachineType == t)) ?? p.Cooking.Where(x => x.MachineType == t && x.OverTime > Server.Now).OrderBy(x => x.OverTime).FirstOrDefault();
-            if (c == null || c.OverTime <= Server.Now) return false;
+            if (c == null || c.OverTime <= Server.Now) return c;
             long cut = Math.Min(ms, c.OverTime - Server.Now);
             foreach (var x in p.Cooking.Where(x => x.MachineType == c.MachineType && x.OverTime >= c.OverTime)) x.OverTime -= cut;
-            return true;
+            return c;
         }
 
         /// <summary>SPEED_UP_MAKING: type 0 or 1 uses a speed card, type 2 is the free speed-up (under a minute left).</summary>
@@ -128,8 +128,7 @@ namespace GameServer
             if (st == 1)
             {
                 int machine = J.Int(b, "machineType"), id = J.Int(b, "id");
-                var dish = p.Cooking.FirstOrDefault(x => x.Id == id);
-                SpeedDish(p, machine, id, ms);
+                var dish = SpeedDish(p, machine, id, ms);
                 o["machineType"] = machine; o["id"] = id;
                 // the ad's item, as in its other replies: the dish it sped up (CookingWindow hands the reply to the
                 // GetItemWindow it kept from a harvest before it rebuilds its list)
