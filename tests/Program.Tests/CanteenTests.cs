@@ -22,17 +22,6 @@ public class CanteenTests
         Assert.Equal(open, IsOpen);
     }
 
-    /// <summary>Closed, with a dish on the warm stage for the customers.</summary>
-    static void Stock()
-    {
-        InCanteen(false);
-        if (Stocked > 0) return;
-        OpenWarmStage();
-        Game.Click("FridgeItem/dish");
-        Game.Click("WarmStageWindow/confirmBtn");
-        Assert.True(Game.Until(() => Stocked > 0, 5), "a dish on the warm stage");
-    }
-
     static Customer[] Inside => Object.FindObjectsOfType<Customer>().Where(c => c.ps != CustomerState.Default && c.ps != CustomerState.Leave).ToArray();
 
     static WarmStageWindow OpenWarmStage()
@@ -59,7 +48,14 @@ public class CanteenTests
     [Fact]
     public void LeafletAdBringsCustomersWhoTakeADishEatAndPayGold()
     {
-        Stock();
+        InCanteen(false);
+        if (Stocked == 0)
+        {
+            OpenWarmStage();
+            Game.Click("FridgeItem/dish");
+            Game.Click("WarmStageWindow/confirmBtn");
+            Assert.True(Game.Until(() => Stocked > 0, 5), "a dish on the warm stage");
+        }
         InCanteen(true);
         int gold = UserInfo.Instance.userData.data.accountData.gold;
         Game.Tap("FCCat");
