@@ -1738,7 +1738,8 @@ public class ArmedfWindow : PopWindow
         }
         gos.Clear();
         //发送修改编队
-        UPDATE_TEAM();
+        if (send)
+            UPDATE_TEAM();
     }
     public void HideWindow(bool hide)
     {

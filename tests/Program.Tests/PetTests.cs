@@ -71,6 +71,7 @@ public class PetTests
         Game.Click("TipButtonWindow/confirm");            // "Hide": closed as it is
         Assert.True(Game.Until(() => !Formation.Main.activeSelf && HGUIHost.Find("navBar/MagicalCreaturesBtn") != null, 3), "confirm closes the formation");
         OpenFormation();
+        Assert.Equal(before, Team);                       // the formation with the gap was not sent (1044)
         Game.Click(Bag(before[0])); Game.Click("ArmedfWindow/pit1");
         CloseFormation();
         OpenFormation();
