@@ -476,7 +476,7 @@ public class CookingWindow : PopWindow
                 // value of 2, the shift is 4, so (0x321 >> 4) & 15 gives 2. The result is always
                 // between 0 and 15.
                 kitchen = (n >> 4 * ((int)machineTypes - 1)) & 15;
-                cookingScrollY(kitchen);
+                RefreshCookingScrollY(foods1.ToArray());
                 view.slotwindow.activeSelf = false;
                 break;
             case 2006:
@@ -592,6 +592,7 @@ public class CookingWindow : PopWindow
             view.countdownText.Text = "00:00:00";
             view.FillImage.FillAmount = 0;
             food1 = null;
+            RefreshCookingScrollY(s.ToArray());
         }
     }
 
@@ -792,6 +793,7 @@ public class CookingWindow : PopWindow
             }
             // Scrolling is re-enabled even when nothing was being dragged.
             view.DishesScrollX.eventCall.forbid = false;
+            isc = false;
             isFood = false;
         };
     }
