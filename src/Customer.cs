@@ -895,6 +895,7 @@ public class Customer : MonoBehaviour
                 break;
             //手里拿着食物的
             case CustomerState.Eat:
+                CancelInvoke("GotoPay");
                 GotoPay();
                 break;
         }
@@ -958,9 +959,9 @@ public class Customer : MonoBehaviour
                     }
                 }
                 warmStageModels.Remove(curWarmStage);
-                var warmStageModel = FindObjectsOfType<WarmStageModel>();
-                Vector2 v = warmStageModel[0].GetSetCoords();
-                PathfindMaster.GetInstance().RequestPathfind(GridBase.GetInstance().grid[20, 0, 0],
+                Vector2 v = curWarmStage.GetSetCoords();
+                nextPoint = v;
+                PathfindMaster.GetInstance().RequestPathfind(GridBase.GetInstance().grid[(int)curpoint.x, (int)curpoint.y, 0],
                     GridBase.GetInstance().grid[(int)v.x, (int)v.y, 0], PathfindingJobCompleteBcke);
             }
             else
