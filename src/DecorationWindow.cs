@@ -533,6 +533,7 @@ public class DecorationWindow : PopWindow
         {
             BUYFLOORcancel(floorSprite);
             BUYFLOORcancel = null;
+            BUYFLOORBACK = null;
             UIPage.CurrentPage.PopUpWindow<CultivationWindow>(null);
             SceneInteractive.isByn = false;
             cultivation = null;
@@ -700,7 +701,8 @@ public class DecorationWindow : PopWindow
         switch (cmd)
         {
             case 2007:
-                // This is the reply to request 1007.
+                // This is the reply to request 1007. A bought floor or wallpaper has nothing left to undo.
+                BUYFLOORcancel = null;
                 ReceiveBuyUPDATE_LAYOUT buy = LitJson.JsonMapper.ToObject<ReceiveBuyUPDATE_LAYOUT>(dat as string);
                 Debug.Log("购买完成");
                 SceneInteractive.SelectObjectDataSave(buy);

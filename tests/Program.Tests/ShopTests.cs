@@ -150,6 +150,20 @@ public class ShopTests
     }
 
     [Fact]
+    public void ACancelledWallpaperIsNotBoughtByTheNextConfirm()
+    {
+        OpenShop();
+        int gold = Gold;
+        Tabs(("btn6", "花墙纸"));
+        Game.Click(Row("花墙纸"));
+        Assert.True(Game.Until(Open<DecorationWindow>, 1), "an unowned wallpaper is previewed");
+        Game.Click("DecorationWindow/cancelBtn");
+        Assert.True(Game.Until(Open<CultivationWindow>, 2), "cancel goes back to the shop");
+        Place("btn4", "盆栽", new Vector3(-4, 4, 0));
+        Assert.True(Game.Until(() => Gold == gold - 60, 2), "the plant is paid for, not the wallpaper");
+    }
+
+    [Fact]
     public void ALongPressedTableIsRotatedMovedAndStored()
     {
         OpenShop();
