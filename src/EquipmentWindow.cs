@@ -105,6 +105,10 @@ public class EquipmentWindow : PopWindow
         view.replace.Click = (o, e) =>
         {
             UnityEngine.Debug.Log("请求穿戴装备");
+            if (selectRquip == null)
+            {
+                return;
+            }
             RequestREPLACE_EQUIP req = new RequestREPLACE_EQUIP();
             req.id = 1046;
             req.ver = "0.01";
@@ -394,6 +398,8 @@ public class EquipmentWindow : PopWindow
         view.EquipName.Text = "无";
         view.fighting.Text = "0";
         view.icon.Sprite = ElementAsset.FindSprite("pictures.unity3d", "空", "空");
+        view.EquipA.BindingData = null;
+        view.EquipA.Refresh();
         EquipTable equipTable1;
         // There is no break, so if several worn items share this slot the last one shown wins. If
         // none match, the "无" defaults set above stay.

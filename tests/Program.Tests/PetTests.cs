@@ -124,7 +124,8 @@ public class PetTests
         Assert.True(Tip("没有找到对应的装备"), "taking off an empty slot is refused");
         Game.Click("EquipmentWindow/close");
         Game.Click(D("Equipment6"));                      // a second EquipmentWindow, with nothing of this kind to choose
-        Game.Click("EquipmentWindow#1/replace");          // throws in the game (no gear chosen): logged, the game goes on
+        var replace = HGUIHost.Find("EquipmentWindow#1/replace").userEvent;
+        replace.Click(replace, null);                     // no gear chosen: nothing to put on, and no throw
         Game.Click("EquipmentWindow#1/close");
         CloseDetails();
     }
