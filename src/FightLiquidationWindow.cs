@@ -220,11 +220,17 @@ public class FightLiquidationWindow : PopWindow
 			}
 
 			// Slots are spread evenly around the centre: two at ±90, three at -170, 0, 170, and
-			// four at -260, -90, 90, 260. A count of 0 or above 4 matches no case and leaves the
-			// slots as they were.
+			// four at -260, -90, 90, 260. A count of 0 hides every slot; above 4 matches no case
+			// and leaves the slots as they were.
 			int count = fightInfo.data.dropItems.Count;
 			switch (count)
 			{
+				case 0:
+					view.award1.activeSelf = false;
+					view.award2.activeSelf = false;
+					view.award3.activeSelf = false;
+					view.award4.activeSelf = false;
+					break;
 				case 1:
 					view.award1.activeSelf = true;
 					view.award2.activeSelf = false;
