@@ -69,7 +69,7 @@ public class FightReplaceWindow : PopWindow
             view.select3.activeSelf = false;
             // Confirm is enabled only when the other side already has a pick; otherwise it keeps
             // the disabled colours. All five handlers repeat this and must stay in step.
-            if (downMonsetr != null)
+            if (upMonster != null && downMonsetr != null)
             {
                 view.confirm.forbid = false;
                 view.confirm.AutoColor = true;
@@ -79,6 +79,8 @@ public class FightReplaceWindow : PopWindow
             }
             else
             {
+                view.confirm.forbid = true;
+                view.confirm.AutoColor = false;
                 view.confirm.Context.MainColor = 0x999999FF.ToColor();
                 view.confirm.Context.child[0].MainColor = 0x999999FF.ToColor();
             }
@@ -91,7 +93,7 @@ public class FightReplaceWindow : PopWindow
             view.select2.activeSelf = true;
             view.select3.activeSelf = false;
 
-            if (downMonsetr != null)
+            if (upMonster != null && downMonsetr != null)
             {
                 view.confirm.forbid = false;
                 view.confirm.AutoColor = true;
@@ -101,6 +103,8 @@ public class FightReplaceWindow : PopWindow
             }
             else
             {
+                view.confirm.forbid = true;
+                view.confirm.AutoColor = false;
                 view.confirm.Context.MainColor = 0x999999FF.ToColor();
                 view.confirm.Context.child[0].MainColor = 0x999999FF.ToColor();
             }
@@ -112,7 +116,7 @@ public class FightReplaceWindow : PopWindow
             view.select1.activeSelf = false;
             view.select2.activeSelf = false;
             view.select3.activeSelf = true;
-            if (downMonsetr != null)
+            if (upMonster != null && downMonsetr != null)
             {
                 view.confirm.forbid = false;
                 view.confirm.AutoColor = true;
@@ -122,6 +126,8 @@ public class FightReplaceWindow : PopWindow
             }
             else
             {
+                view.confirm.forbid = true;
+                view.confirm.AutoColor = false;
                 view.confirm.Context.MainColor = 0x999999FF.ToColor();
                 view.confirm.Context.child[0].MainColor = 0x999999FF.ToColor();
             }
@@ -246,7 +252,7 @@ public class FightReplaceWindow : PopWindow
         {
             for (int j = 0; j < team.battles.Count; j++)
             {
-                if (team.waits[i].id == team.battles[j].id)
+                if (team.waits[i] != null && team.battles[j] != null && team.waits[i].id == team.battles[j].id)
                 {
                     team.waits[i] = null;
                     battleCount++;
