@@ -1351,16 +1351,16 @@ public class FightWindow : PopWindow
                     {
                         for (int k = 0; k < enemymonsters.Count; k++)
                         {
-                            if (mymonsters != null && mymonsters.Count > k && mymonsters[k] != null && ms[j].defId == enemymonsters[k].id)
+                            if (enemymonsters[k] != null && ms[j].defId == enemymonsters[k].id)
                             {
-                                if (bufss.ContainsKey(mymonsters[k].seat + 3))
+                                if (bufss.ContainsKey(enemymonsters[k].seat + 3))
                                 {
-                                    bufss[mymonsters[k].seat + 3].Add(ms[j]);
+                                    bufss[enemymonsters[k].seat + 3].Add(ms[j]);
                                 }
                                 else
                                 {
-                                    bufss.Add(mymonsters[k].seat + 3, new List<ServerBuffData>());
-                                    bufss[mymonsters[k].seat + 3].Add(ms[j]);
+                                    bufss.Add(enemymonsters[k].seat + 3, new List<ServerBuffData>());
+                                    bufss[enemymonsters[k].seat + 3].Add(ms[j]);
                                 }
                             }
                         }
@@ -1738,6 +1738,11 @@ public class FightWindow : PopWindow
                 }
             }
             #endregion
+        }
+        // Nothing was hit, so no callback will come; release the queue now.
+        if (dmgcount <= 0)
+        {
+            waitMsgDispose = false;
         }
     }
 
