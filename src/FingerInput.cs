@@ -88,8 +88,8 @@ public class FingerInput : MonoBehaviour {
             }
             else if (Input.touchCount > 1)
             {
-                Vector2 tempPosition1 = Vector2.zero;
-                Vector2 tempPosition2 = Vector2.zero;
+                Vector2 tempPosition1 = Input.touches[0].position;
+                Vector2 tempPosition2 = Input.touches[1].position;
                 Vector2 tempdeltaPosition1 = Vector2.zero;
                 Vector2 tempdeltaPosition2 = Vector2.zero;
 
@@ -115,7 +115,9 @@ public class FingerInput : MonoBehaviour {
                             tempPosition2 = touch.position;
                             tempdeltaPosition2 = touch.deltaPosition;
                         }
-
+                    }
+                    if (i == 1)
+                    {
                         if (isEnlarge(oposition1, oposition2, tempPosition1, tempPosition2))
                         {
                             //放大
@@ -135,7 +137,7 @@ public class FingerInput : MonoBehaviour {
                     // -1 shrinks orthographicSize (zoom in) and 1 grows it, by the summed touch
                     // deltas times deltaTime. For example, deltas (4,0) and (6,0) at 0.02 s change
                     // it by 0.2.
-                    if (isforward == -1)
+                    if (i == 1 && isforward == -1)
                     {
                         // The limit is tested before stepping, so one step can pass 10 or 35. The
                         // next frame snaps back and leaves the whole method.
@@ -146,7 +148,7 @@ public class FingerInput : MonoBehaviour {
                         }
                         MainCamera.GetComponent<Camera>().orthographicSize += isforward * Time.deltaTime * (Mathf.Abs(tempdeltaPosition2.x + tempdeltaPosition1.x) + Mathf.Abs(tempdeltaPosition1.y + tempdeltaPosition2.y));
                     }
-                    else if (isforward == 1)
+                    else if (i == 1 && isforward == 1)
                     {
                         if (MainCamera.GetComponent<Camera>().orthographicSize >= maxDistance)
                         {
@@ -446,7 +448,7 @@ public class FingerInput : MonoBehaviour {
         else if (Input.GetTouch(0).phase == TouchPhase.Stationary)
         {
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
-            if (hit.collider.gameObject.layer == 8&&interaction ==0)
+            if (hit.collider != null && hit.collider.gameObject.layer == 8&&interaction ==0)
             {
                 detection = 1;
                 // Only the first object held is latched into thistras. cc is never cleared in this
