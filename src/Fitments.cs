@@ -397,6 +397,7 @@ public class Fitments : MonoBehaviour
             // throws.
             Object sprite = Resources.Load("ARTRes/精灵/设备/" + Name, typeof(Sprite));
             sprobj = frameobj.transform.GetComponent<SpriteRenderer>().sprite;
+            sprederer = sprobj;
             // The previous sprite is kept in sprobj so DisplayAlreadyOwnedFurniture can put it
             // back when Socket1.Yes is 0.
             frameobj.transform.GetComponent<SpriteRenderer>().sprite = Instantiate(sprite) as Sprite;
@@ -417,6 +418,7 @@ public class Fitments : MonoBehaviour
             Name = Spriteobj.sprite.name.Substring(0, Spriteobj.sprite.name.IndexOf("("));
             Object sprite = Resources.Load("ARTRes/精灵/设备/" + Name, typeof(Sprite));
             sprobj = wallpaperobj.transform.GetComponent<SpriteRenderer>().sprite;
+            sprederer1 = sprobj;
             wallpaperobj.transform.GetComponent<SpriteRenderer>().sprite = Instantiate(sprite) as Sprite;
             ThisGame = wallpaperobj;
             ThisGame.transform.position = wallpaperobj.transform.position;
@@ -434,6 +436,7 @@ public class Fitments : MonoBehaviour
             Name = Spriteobj.sprite.name.Substring(0, Spriteobj.sprite.name.IndexOf("("));
             Object sprite = Resources.Load("ARTRes/精灵/设备/" + Name, typeof(Sprite));
             sprobj = Doorobj.transform.GetComponent<SpriteRenderer>().sprite;
+            sprederer2 = sprobj;
             Doorobj.transform.GetComponent<SpriteRenderer>().sprite = Instantiate(sprite) as Sprite;
             ThisGame = Doorobj;
             ThisGame.transform.position = Doorobj.transform.position;
@@ -719,8 +722,8 @@ public class Fitments : MonoBehaviour
         Socket1.vabool = false;
         // Open records what the current preview changed: 0 is an instantiated prefab to destroy, 1
         // the door sprite, 2 the wallpaperobj sprite and 3 the frame sprite. Cases 1 to 3 restore
-        // the sprederer fields, which only Update and the Opendoormat, OpenFloor and OpenWall
-        // handlers fill.
+        // the sprederer fields, which Update, Openalready and the Opendoormat, OpenFloor and
+        // OpenWall handlers fill.
         switch (Open)
         {
             case 0:
