@@ -573,8 +573,6 @@ public class Foods : MonoBehaviour
             {
                 if (foodslocationZG > cook.ZG + 1)
                 {
-                    // timeZG 3 also pauses the ZG countdown block while the pick is refused.
-                    timeZG = 3;
                     print("请解锁新的厨位");
                     return;
                 }
