@@ -74,7 +74,7 @@ public class FurnitureIsDecorated : MonoBehaviour
          }
             GameObject Ob = Instantiate((GameObject)Resources.Load("GameObj/" + id, typeof(GameObject)), GameObjectlist.transform) as GameObject;
          Ob.transform.parent = GameObjectlist.transform;
-         Ob.transform.position = new Vector3((float)a, (float)b, 0);
+         Ob.transform.position = new Vector3((float)a, (float)f, 0);
             Ob.transform.localScale = new Vector3(1, 1, (float)wid);
 
         }
