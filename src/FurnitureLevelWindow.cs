@@ -156,6 +156,8 @@ public class FurnitureLevelWindow : PopWindow
                 level = length = 5;
                 view.headline.Text = "该生产线已达最高等级";
                 view.explainTextBox.Text = "";
+                view.levelbutton.Click = null;
+                view.pice.Text = "";
             }
             else
             {
