@@ -158,7 +158,6 @@ public class Monster : MonoBehaviour
     {
         Texture2D texture = new Texture2D(sprite.sprite.texture.width, sprite.sprite.texture.height, TextureFormat.BGRA32, false);
         texture = sprite.sprite.texture;
-        texture.Apply();
         for (int y = 0; y < texture.height; y++)
         {
             for (int x = 0; x < texture.width; x++)
@@ -169,6 +168,7 @@ public class Monster : MonoBehaviour
                 }
             }
         }
+        texture.Apply();
     }
 
     #region 死亡相关
@@ -238,7 +238,7 @@ public class Monster : MonoBehaviour
         time1 = 0.2f;
         time2 = 0.4f;
         curtime = 0f;
-        dis = 2f;
+        dis = -2f * Mathf.Sign(dis2);
         Debug.Log("攻击开始");
     }
     void AtkFun()
