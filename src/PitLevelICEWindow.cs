@@ -80,6 +80,10 @@ public class PitLevelICEWindow : PopWindow
         {
             item.icon1.Sprite = ElementAsset.FindSprite("pictures.unity3d", FantamalAssets.GetSheetByIconName(dat.icon1Name), dat.icon1Name);
         }
+        else
+        {
+            item.icon1.Sprite = null;
+        }
         if (item.icon1.Sprite == null)
         {
             item.icon1.MainColor = new Color32(255, 255, 255, 0);
@@ -92,6 +96,10 @@ public class PitLevelICEWindow : PopWindow
         if (dat.icon2Name != null)
         {
             item.icon2.Sprite = ElementAsset.FindSprite("pictures.unity3d", FantamalAssets.GetSheetByIconName(dat.icon2Name), dat.icon2Name);
+        }
+        else
+        {
+            item.icon2.Sprite = null;
         }
         if (item.icon2.Sprite == null)
         {
@@ -106,6 +114,10 @@ public class PitLevelICEWindow : PopWindow
         {
             item.icon3.Sprite = ElementAsset.FindSprite("pictures.unity3d", FantamalAssets.GetSheetByIconName(dat.icon3Name), dat.icon3Name);
         }
+        else
+        {
+            item.icon3.Sprite = null;
+        }
         if (item.icon3.Sprite == null)
         {
             item.icon3.MainColor = new Color32(255, 255, 255, 0);
@@ -118,6 +130,10 @@ public class PitLevelICEWindow : PopWindow
         if (dat.icon4Name != null)
         {
             item.icon4.Sprite = ElementAsset.FindSprite("pictures.unity3d", FantamalAssets.GetSheetByIconName(dat.icon4Name), dat.icon4Name);
+        }
+        else
+        {
+            item.icon4.Sprite = null;
         }
         if (item.icon4.Sprite == null)
         {
