@@ -123,6 +123,10 @@ public class RefrigeratorWindow : PopWindow
         {
             item.icon1.Sprite = ElementAsset.FindSprite("pictures.unity3d", FantamalAssets.GetSheetByIconName(dat.icon1Name), dat.icon1Name);
         }
+        else
+        {
+            item.icon1.Sprite = null;
+        }
         if (item.icon1.Sprite == null)
         {
             // Alpha 0 hides a slot with no sprite while keeping its place in the four-slot layout.
@@ -136,6 +140,10 @@ public class RefrigeratorWindow : PopWindow
         {
             item.icon2.Sprite = ElementAsset.FindSprite("pictures.unity3d", FantamalAssets.GetSheetByIconName(dat.icon2Name), dat.icon2Name);
         }
+        else
+        {
+            item.icon2.Sprite = null;
+        }
         if (item.icon2.Sprite == null)
         {
             item.icon2.MainColor = new Color32((byte)255, (byte)255, (byte)255, (byte)0);
@@ -148,6 +156,10 @@ public class RefrigeratorWindow : PopWindow
         {
             item.icon3.Sprite = ElementAsset.FindSprite("pictures.unity3d", FantamalAssets.GetSheetByIconName(dat.icon3Name), dat.icon3Name);
         }
+        else
+        {
+            item.icon3.Sprite = null;
+        }
         if (item.icon3.Sprite == null)
         {
             item.icon3.MainColor = new Color32((byte)255, (byte)255, (byte)255, (byte)0);
@@ -159,6 +171,10 @@ public class RefrigeratorWindow : PopWindow
         if (dat.icon4Name != null)
         {
             item.icon4.Sprite = ElementAsset.FindSprite("pictures.unity3d", FantamalAssets.GetSheetByIconName(dat.icon4Name), dat.icon4Name);
+        }
+        else
+        {
+            item.icon4.Sprite = null;
         }
         if (item.icon4.Sprite == null)
         {
