@@ -87,7 +87,7 @@ public static class SceneInteractive
             if (raycast.collider.gameObject.name == "FCCat"|| raycast.collider.gameObject.name == "mailBox") return;
             // Shows the ring once the hold passes 0.5 s since LongPressDownTimes. This check runs
             // on every call while the press is held.
-            if (time- LongPressDownTimes> 0.5f)
+            if (SelectObjectLongPress == raycast.collider.transform && time- LongPressDownTimes> 0.5f)
             {
                 UIPage.CurrentPage.PopUpWindow<RingProcessingBarWindow>(worldPosition);
                 UIPage.CurrentPage.currentPop.Cmd("OpenRingProcessingBarWindow", worldPosition);
@@ -362,7 +362,7 @@ public static class SceneInteractive
                                 transform.localPosition = data.localPosition;
 
                                 Vector3 scale = data.localScale;
-                                scale.x = x+1;
+                                scale.x = x;
                                 transform.localScale = scale;
                                 UnityEngine.Object.DestroyImmediate(SelectObject.gameObject);
 
