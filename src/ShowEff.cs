@@ -32,7 +32,7 @@ public class ShowEff : MonoBehaviour
         {
             if (Time.time - st >= et)
             {
-                transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one * 200f, 1f);
+                transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, 1f);
                 sprite.color = Color.Lerp(sc, ec, 1f);
 
                 show = false;
