@@ -160,7 +160,7 @@ public class SpeedUpWindow : PopWindow
             foods = JsonMapper.ToObject<ReceiveGET_FOOD_FACTORY>(dat as string);
             // Milliseconds are turned into seconds. A difference of 90000 gives 90. The reply's
             // list must hold at least one entry.
-            downWid.timer = (TimerTools.GetTimeStamp() - foods.data.list[0].overTime)/1000f;
+            downWid.timer = (foods.data.list[0].overTime - TimerTools.GetTimeStamp())/1000f;
             UIPage.CurrentPage.currentPop.Cmd(2016, JsonMapper.ToJson(foods));
             UIPage.CurrentPage.Cmd("TipWindow", "菜品加速成功");
             if (TaskManagger.Instance.ID != 401 && !(downWid == null ||  downWid.timer > 1f))
