@@ -155,16 +155,16 @@ public class SuperScrollView : MonoBehaviour
             r.anchoredPosition = new Vector2(0, -(firstIndex-1) * itemHeight);
             firstIndex--;
             lastIndex--;
-            // The offset 36 is nine rows of four cells, so it matches only when nine row objects
-            // are live.
-            lastItem.transform.Find("1").GetComponent<Image>().sprite = aaa[j-36];
-            lastItem.transform.Find("1/Text").GetComponent<Text>().text = bbb[j -36];
-            lastItem.transform.Find("2").GetComponent<Image>().sprite = aaa[j - 36+1];
-            lastItem.transform.Find("2/Text").GetComponent<Text>().text = bbb[j - 36 + 1];
-            lastItem.transform.Find("3").GetComponent<Image>().sprite = aaa[j - 36+2];
-            lastItem.transform.Find("3/Text").GetComponent<Text>().text = bbb[j - 36 + 2];
-            lastItem.transform.Find("4").GetComponent<Image>().sprite = aaa[j - 36+3];
-            lastItem.transform.Find("4/Text").GetComponent<Text>().text = bbb[j - 36 + 3];
+            // The offset is four cells for each live row object plus one more row.
+            int k = j - 4 * (itemList.Count + 1);
+            lastItem.transform.Find("1").GetComponent<Image>().sprite = aaa[k];
+            lastItem.transform.Find("1/Text").GetComponent<Text>().text = bbb[k];
+            lastItem.transform.Find("2").GetComponent<Image>().sprite = aaa[k + 1];
+            lastItem.transform.Find("2/Text").GetComponent<Text>().text = bbb[k + 1];
+            lastItem.transform.Find("3").GetComponent<Image>().sprite = aaa[k + 2];
+            lastItem.transform.Find("3/Text").GetComponent<Text>().text = bbb[k + 2];
+            lastItem.transform.Find("4").GetComponent<Image>().sprite = aaa[k + 3];
+            lastItem.transform.Find("4/Text").GetComponent<Text>().text = bbb[k + 3];
             j = j -4;
         }
     }
