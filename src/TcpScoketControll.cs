@@ -132,6 +132,7 @@ public class TcpScoketControll
                 if (ReTimes > 5)
                 {
                     connectingWindow.Dispose();
+                    connectingWindow = null;
                     Debug.Log("多次连接服务器失败，需要返回登陆界面");
                     UIPage.LoadPage<StartPage>();
                     offIn = false;
@@ -214,11 +215,12 @@ public class TcpScoketControll
         }
         if (end < start)
         {
-            int temp1 = bufferSize - curent;
+            int temp1 = Math.Min(bufferSize - curent, bytes.Length);
             Buffer.BlockCopy(bytes, 0, cachebytes, curent, temp1);
             curent = 0;
             Buffer.BlockCopy(bytes, temp1, cachebytes, curent, bytes.Length - temp1);
             curent = end;
+            temp1 = bufferSize - start;
             if (bufferSize - start + curent > 8)
             {
                 byte[] sestb = new byte[4];
@@ -248,8 +250,15 @@ public class TcpScoketControll
                 }
                 else
                 {
-                    Buffer.BlockCopy(cachebytes, start + 4, sestball, 0, temp1 - 4);
-                    Buffer.BlockCopy(cachebytes, 0, sestball, temp1 - 4, sestball.Length - temp1 + 4);
+                    if (temp1 < 4)
+                    {
+                        Buffer.BlockCopy(cachebytes, 4 - temp1, sestball, 0, sestball.Length);
+                    }
+                    else
+                    {
+                        Buffer.BlockCopy(cachebytes, start + 4, sestball, 0, temp1 - 4);
+                        Buffer.BlockCopy(cachebytes, 0, sestball, temp1 - 4, sestball.Length - temp1 + 4);
+                    }
                     sestball = new byte[] { sestball[3], sestball[2], sestball[1], sestball[0] };
                     Debug.Log(BitConverter.ToInt32(sestball, 0));
                 }
@@ -273,7 +282,7 @@ public class TcpScoketControll
                     {
                         Buffer.BlockCopy(cachebytes, 8 - temp1, last, 0, last.Length);
                     }
-                    else if (start > curent)
+                    else if (temp1 - 8 < msglen)
                     {
                         int templen = bufferSize - (start + 8);
                         Buffer.BlockCopy(cachebytes, start + 8, last, 0, templen);
@@ -290,7 +299,7 @@ public class TcpScoketControll
                         whilelen -= bufferSize;
                     }
                     messageQueue.Enqueue(laststr);
-                    if (end - whilelen > 0)
+                    if (end != whilelen)
                     {
                         start = curent = whilelen;
                         jiebao(new byte[0], 0);

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Text;
 using huqiang;
@@ -129,6 +131,36 @@ public class LoginTests
         Assert.True(Game.Until(() => Visible("startButton"), 5));
         Game.InCanteen();
         Assert.Equal(device, UserInfo.Instance.userData.data.id);
+    }
+
+    /// <summary>Replies framed as the server frames them (id 255, length, JSON), received in uneven chunks until the
+    /// 256 KiB receive buffer has wrapped several times: every reply comes out whole and in order.</summary>
+    [Fact]
+    public void RepliesAreReadWholeAfterTheReceiveBufferWrapsAround()
+    {
+        var tcp = new TcpScoketControll();
+        var queue = (Queue<string>)typeof(TcpScoketControll)
+            .GetField("messageQueue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tcp);
+        var stream = new List<byte>();
+        var sent = new List<string>();
+        for (int i = 0; stream.Count < 3 * 256 * 1024; i++)
+        {
+            string json = "{\"id\":2000,\"n\":" + i + ",\"pad\":\"" + new string('x', i * 37 % 3000) + "\"}";
+            byte[] body = Encoding.UTF8.GetBytes(json);
+            stream.AddRange(new byte[] { 0, 0, 0, 255, (byte)(body.Length >> 24), (byte)(body.Length >> 16), (byte)(body.Length >> 8), (byte)body.Length });
+            stream.AddRange(body);
+            sent.Add(json);
+        }
+        var got = new List<string>();
+        int[] chunks = { 3, 1000, 4093, 17, 9000, 6 };
+        for (int at = 0, k = 0; at < stream.Count; k++)
+        {
+            int n = Math.Min(chunks[k % chunks.Length], stream.Count - at);
+            tcp.jiebao(stream.GetRange(at, n).ToArray(), n);
+            at += n;
+            while (queue.Count > 0) got.Add(queue.Dequeue());
+        }
+        Assert.Equal(sent, got);
     }
 
     [Fact]
