@@ -200,10 +200,12 @@ public class TenEvenWindow : PopWindow
             };
 
             var drawCard = dat as ReceiveDRAW_CARD;
-            if (drawCard.data.list.Count==0)
+            if (drawCard.data.list.Count==1)
             {
-                InitTenScrollY(null);
+                InitTenScrollY(new List<ItemBase>());
+                view.TipText.Text = "单抽结果";
                 view.OneIconFrame.activeSelf = true;
+                view.OneIcon.activeSelf = true;
                 var item = drawCard.data.list[0];
                 if (item.newIcon)
                 {
@@ -232,6 +234,8 @@ public class TenEvenWindow : PopWindow
             else
             {
                 view.OneIconFrame.activeSelf = false;
+                view.OneIcon.activeSelf = false;
+                view.onenewicon.activeSelf = false;
             }
             InitTenScrollY(drawCard.data.list);
         }
