@@ -17,12 +17,13 @@ public class TextOutline : Shadow
         var verts = ListPool<UIVertex>.Get();
         vh.GetUIVertexStream(verts);
 
-        // Each call copies the whole current stream, so four calls leave sixteen times the
-        // original vertices.
-        ApplyShadow(verts, effectColor, 0, verts.Count, value, 0f);
-        ApplyShadow(verts, effectColor, 0, verts.Count, -value, 0f);
-        ApplyShadow(verts, effectColor, 0, verts.Count, 0f, value);
-        ApplyShadow(verts, effectColor, 0, verts.Count, 0f, -value);
+        // Each call copies only the unshifted glyphs appended by the previous call, so four calls
+        // leave five times the original vertices.
+        int count = verts.Count;
+        ApplyShadow(verts, effectColor, 0, count, value, 0f);
+        ApplyShadow(verts, effectColor, count, count * 2, -value, 0f);
+        ApplyShadow(verts, effectColor, count * 2, count * 3, 0f, value);
+        ApplyShadow(verts, effectColor, count * 3, count * 4, 0f, -value);
         vh.Clear();
         vh.AddUIVertexTriangleStream(verts);
         ListPool<UIVertex>.Release(verts);
