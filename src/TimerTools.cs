@@ -34,7 +34,7 @@ public static class TimerTools
         var longtime = long.Parse(longDateTime);
         var startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         var time = startTime.AddMilliseconds(longtime).ToLocalTime();
-        return time.ToString("yy-yy-MM-dd");
+        return time.ToString("yyyy-MM-dd").Insert(2, "-");
     }
 
     public static string ToTiem(int second)
