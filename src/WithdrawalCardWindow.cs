@@ -48,6 +48,7 @@ public class WithdrawalCardWindow : PopWindow
 
     int times;//开始抽卡次数
     bool isCard;//正在抽卡
+    int eggCount;//奇扭蛋数量
     WithdrawalCardWindow window;
     #endregion
 
@@ -113,6 +114,15 @@ public class WithdrawalCardWindow : PopWindow
             t.data.prizePoolType = 1;
             t.data.subtype = 1;
             TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(t));
+
+            AnimationExtand.ScaleTo(view.SinglePumping.Context, view.SinglePumping.Context.localScale, 3000, false, 0, delegate (ScaleAnimat oo)
+            {
+                if (isCard)
+                {
+                    UIPage.CurrentPage.Cmd(nameof(TipWindow), "抽卡超时");
+                    isCard = false;
+                }
+            }, true);
         };
 
         //十连抽
@@ -278,6 +288,7 @@ public class WithdrawalCardWindow : PopWindow
         (view.TenIcon.GetChild(0) as HText).Text = TenCount.ToString();
 
         //请求奇扭蛋数量
+        eggCount = 0;
         List<int> sp = new List<int>();
         // The 2034 reply is read as list[0], so this id must stay the first entry in the list.
         sp.Add(6001002);
@@ -335,6 +346,7 @@ public class WithdrawalCardWindow : PopWindow
             case 2034:
                 Debug.Log("获取奇扭蛋数量");
                 ReceiveGET_ITEM_COUNT ss = JsonMapper.ToObject<ReceiveGET_ITEM_COUNT>(dat.ToString());
+                eggCount = ss.data.list[0].count;
 
                 // When enough capsules are owned, the diamond-checked handlers from Initial are
                 // replaced by ones with no diamond check. With 10 or more both blocks run; with 1
@@ -361,6 +373,12 @@ public class WithdrawalCardWindow : PopWindow
                     //十连工能
                     view.TenCompanies.Click = delegate (UserEvent o, UserAction e)
                     {
+                        if (eggCount < 10 && UserInfo.Instance.userData.data.accountData.diamond < 1800)
+                        {
+                            UIPage.CurrentPage.Cmd(nameof(TipWindow), "钻石不足，无法抽卡");
+                            return;
+                        }
+
                         if (isCard)
                         {
                             return;
@@ -403,6 +421,12 @@ public class WithdrawalCardWindow : PopWindow
                     //单抽
                     view.SinglePumping.Click = delegate (UserEvent o, UserAction e)
                     {
+                        if (eggCount < 1 && UserInfo.Instance.userData.data.accountData.diamond < 200)
+                        {
+                            UIPage.CurrentPage.Cmd(nameof(TipWindow), "钻石不足，无法抽卡");
+                            return;
+                        }
+
                         if (isCard)
                         {
                             return;
@@ -417,6 +441,15 @@ public class WithdrawalCardWindow : PopWindow
                         t.data.prizePoolType = 1;
                         t.data.subtype = 1;
                         TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(t));
+
+                        AnimationExtand.ScaleTo(view.SinglePumping.Context, view.SinglePumping.Context.localScale, 3000, false, 0, delegate (ScaleAnimat oo)
+                        {
+                            if (isCard)
+                            {
+                                UIPage.CurrentPage.Cmd(nameof(TipWindow), "抽卡超时");
+                                isCard = false;
+                            }
+                        }, true);
                     };
                 }
 

@@ -162,10 +162,10 @@ public class PetTests
         Assert.Equal("十连结果", Game.Text("TenEvenWindow/TipText"));
         Game.Click("TenEvenWindow/mask"); Game.Click("TenEvenWindow/mask");  // skip the show, then leave
         Assert.True(Game.Until(() => Game.Pop is WithdrawalCardWindow, 2), "back to the egg machine");
-        Game.Click("TenCompanies");                       // fewer than ten eggs left
-        Assert.True(Tip("没有足够的材料"), "the draw is refused (4070)");
+        Game.Click("TenCompanies");                       // fewer than ten eggs left, and under 1800 diamonds
+        Assert.True(Tip("钻石不足，无法抽卡"), "the draw is refused before it is sent");
         Assert.IsType<WithdrawalCardWindow>(Game.Pop);
-        Game.Click("WithdrawalCardWindow/MagicalCreaturesBtn"); // the refusal releases the draw lock at once
+        Game.Click("WithdrawalCardWindow/MagicalCreaturesBtn"); // the refusal takes no draw lock
         Assert.True(Game.Until(() => Formation?.animals != null && Formation.animals.data.list.Count > pets, 2), "the new pet is in the bag");
         Game.Wait(0.5f);
         CloseFormation();
