@@ -36,6 +36,11 @@ public class cook : MonoBehaviour
 
     void Start()
     {
+        if (DFG >= 8) cookbutDFG.gameObject.SetActive(false);
+        if (ZG >= 8) cookbutZG.gameObject.SetActive(false);
+        if (CG >= 8) cookbutCG.gameObject.SetActive(false);
+        if (ZhaGuo >= 8) cookbutZhaGuo.gameObject.SetActive(false);
+        if (TG >= 8) cookbutTG.gameObject.SetActive(false);
         
 
     }
