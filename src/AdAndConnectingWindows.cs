@@ -36,18 +36,18 @@ public class DoubleEarnings : PopWindow
         view.adBt.Click = (o, e) =>
         {
             Debug.Log("播放广告");
-            RequestBindAD star = new RequestBindAD();
-            star.id = 1067;
-            star.ver = "0.01";
+            RequestBindAD request = new RequestBindAD();
+            request.id = 1067;
+            request.ver = "0.01";
 
-            star.data = new advertTypeData();
-            star.data.advertType = 6;
-            star.data.key = Example.Instance.key;
+            request.data = new advertTypeData();
+            request.data.advertType = 6;
+            request.data.key = Example.Instance.key;
 
            
 
             // The request is sent before PlayAD, whatever the outcome of playback.
-            TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(star));
+            TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(request));
 
             Example.Instance.PlayAD();
            
@@ -88,15 +88,15 @@ public class Leaflet : PopWindow
         view.adBt.Click = (o, e) =>
         {
             Debug.Log("播放广告");
-            RequestBindAD star = new RequestBindAD();
-            star.id = 1067;
-            star.ver = "0.01";
+            RequestBindAD request = new RequestBindAD();
+            request.id = 1067;
+            request.ver = "0.01";
 
-            star.data = new advertTypeData();
-            star.data.advertType = 4;
-            star.data.key = Example.Instance.key;
+            request.data = new advertTypeData();
+            request.data.advertType = 4;
+            request.data.key = Example.Instance.key;
 
-            TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(star));
+            TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(request));
             Example.Instance.PlayAD();
         };
     }

@@ -758,11 +758,11 @@ public class TcpScoketControll
                         UIPage.CurrentPage.Cmd("TipWindow", "已达到星级上限");
                         break;
                     case ErrorCode.NO_ADVERT:
-                        RequestAD requestHeart = new RequestAD();
-                        requestHeart.id = 1064;
-                        requestHeart.ver = "0.01";
-                        requestHeart.data = new ADInfo();
-                        Instance.SendStringMessage(JsonMapper.ToJson(requestHeart));
+                        RequestAD requestAD = new RequestAD();
+                        requestAD.id = 1064;
+                        requestAD.ver = "0.01";
+                        requestAD.data = new ADInfo();
+                        Instance.SendStringMessage(JsonMapper.ToJson(requestAD));
                         break;
                     case ErrorCode.SUM_BUY_MAX:
                     case ErrorCode.SUM_BUY_WEEK:
