@@ -323,7 +323,7 @@ public class DynamicAlreadyBe : MonoBehaviour
     /// <summary>
     /// Material slots made by the most recent ForFoods call; ForFoods1 fills them.
     /// </summary>
-    public static List<GameObject> AAA;
+    public static List<GameObject> materialSlots;
    
 
     //食物UI
@@ -363,14 +363,14 @@ public class DynamicAlreadyBe : MonoBehaviour
             {
                 // Replaces the list, so slots from earlier cards stay in the scene but ForFoods1
                 // no longer reaches them.
-                AAA = new List<GameObject>();
+                materialSlots = new List<GameObject>();
                 // A Num of zero or less makes no slots.
                 for (int ui = 0; ui < Num; ui++)
                 {
                     GameObject goBtnTplFoodsS1 = (GameObject)Resources.Load("materials");
                     goBtnTplFoodsS1.transform.localScale = new Vector3(1f, 1f, 1f);
                     GameObject FurnitureCopy1 = Instantiate(goBtnTplFoodsS1, FurnitureCopy.transform.GetChild(ii)); FurnitureCopy1.transform.parent = FurnitureCopy.transform.GetChild(ii).transform;
-                    AAA.Add(FurnitureCopy1);
+                    materialSlots.Add(FurnitureCopy1);
                 }
             }
 
@@ -378,19 +378,19 @@ public class DynamicAlreadyBe : MonoBehaviour
     }
     public static void ForFoods1(string name1,int count)
     {
-        // Call only after ForFoods, since AAA stays null until then. drr and hrr are read at each
-        // slot's index, so both need at least AAA.Count entries.
-        for (int i = 0; i < AAA.Count; i++)
+        // Call only after ForFoods, since materialSlots stays null until then. drr and hrr are read at each
+        // slot's index, so both need at least materialSlots.Count entries.
+        for (int i = 0; i < materialSlots.Count; i++)
         {
-            Image image = AAA[i].gameObject.GetComponent<Image>();
+            Image image = materialSlots[i].gameObject.GetComponent<Image>();
             UnityEngine.Object icons = Resources.Load("ARTRes/精灵/材料/" +ResolvingCSV.drr[i], typeof(Sprite));
             image.sprite = Instantiate(icons) as Sprite;
             image.SetNativeSize();
             // Only the first child is checked; a slot template with no children makes GetChild
             // throw.
-            if (AAA[i].transform.GetChild(0).name == "Text")
+            if (materialSlots[i].transform.GetChild(0).name == "Text")
             {
-                Text text = AAA[i].transform.GetChild(0).gameObject.GetComponent<Text>();
+                Text text = materialSlots[i].transform.GetChild(0).gameObject.GetComponent<Text>();
                 // Shows the quantity as "x" followed by the number, for example x3.
                 text.text = "x" + ResolvingCSV.hrr[i].ToString();
             }

@@ -1867,8 +1867,8 @@ public class FightWindow : PopWindow
         {
             // The server sends only BaseMonsterData. GetMonster finds the full record by id in
             // battles or waits.
-            var mmm = GetMonster(mm[i]);
-            MonsterData cmd = new MonsterData();
+            var incoming = GetMonster(mm[i]);
+            MonsterData outgoing;
             switch (mm[i].seat)
             {
                 case 1:
@@ -1879,18 +1879,18 @@ public class FightWindow : PopWindow
                     view.hp1.FillAmount = 1;
                     view.actionPosition1.Context.activeSelf = true;
 
-                    cmd = mymonsters[0];
+                    outgoing = mymonsters[0];
                     // Order matters here. The outgoing creature takes the incoming one's bench
                     // seat before the incoming one is set to seat 1 below. Bench seats 4 and 5 map
                     // to waits[0] and waits[1] through seat - 4; with the order reversed, the
                     // index would be 1 - 4.
-                    cmd.seat = mmm.seat;
-                    cmd.hp = mmm.hp;
+                    outgoing.seat = incoming.seat;
+                    outgoing.hp = incoming.hp;
                     // mymonsters is the same list as goscene.data.myTeam.battles (see message
                     // 2023), so this also changes the team data that the replace window receives.
-                    mymonsters[0] = (mmm);
+                    mymonsters[0] = incoming;
                     mymonsters[0].seat = 1;
-                    goscene.data.myTeam.waits[cmd.seat - 4] = cmd;
+                    goscene.data.myTeam.waits[outgoing.seat - 4] = outgoing;
                     break;
                 case 2:
                     GameObject.DestroyImmediate(myGames[1]);
@@ -1898,11 +1898,11 @@ public class FightWindow : PopWindow
                     myGames[1].transform.localScale = new Vector3(-1, 1, 1);
                     view.hp2.FillAmount = 1;
                     view.actionPosition2.Context.activeSelf = true;
-                    cmd = mymonsters[1];
-                    cmd.seat = mmm.seat;
-                    mymonsters[1] = (mmm);
+                    outgoing = mymonsters[1];
+                    outgoing.seat = incoming.seat;
+                    mymonsters[1] = incoming;
                     mymonsters[1].seat = 2;
-                    goscene.data.myTeam.waits[cmd.seat - 4] = cmd;
+                    goscene.data.myTeam.waits[outgoing.seat - 4] = outgoing;
 
 
                     break;
@@ -1912,11 +1912,11 @@ public class FightWindow : PopWindow
                     myGames[2].transform.localScale = new Vector3(-1, 1, 1);
                     view.hp3.FillAmount = 1;
                     view.actionPosition3.Context.activeSelf = true;
-                    cmd = mymonsters[2];
-                    cmd.seat = mmm.seat;
-                    mymonsters[2] = (mmm);
+                    outgoing = mymonsters[2];
+                    outgoing.seat = incoming.seat;
+                    mymonsters[2] = incoming;
                     mymonsters[2].seat = 3;
-                    goscene.data.myTeam.waits[cmd.seat - 4] = cmd;
+                    goscene.data.myTeam.waits[outgoing.seat - 4] = outgoing;
                     break;
             }
         }
