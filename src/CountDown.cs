@@ -44,7 +44,7 @@ public class CountDown : MonoBehaviour
     {
         // TimeSpan folds seconds into hours, minutes and seconds, e.g. 3725 gives "01:02:05". Days
         // are dropped, so 90000 s shows "01:00:00".
-        TimeSpan timeSpan = new TimeSpan(0, 0, Convert.ToInt32(second));
+        TimeSpan timeSpan = new TimeSpan(0, 0, second);
         string Hours;
 
         if (timeSpan.Hours < 10)

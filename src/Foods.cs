@@ -1356,8 +1356,8 @@ public class Foods : MonoBehaviour
             {
                 if (abbZG > 1)
                 {
-                    imageZG[1].fillAmount -= (float)timefloata;
-                    speeddisplayZG.fillAmount += (float)timefloata;
+                    imageZG[1].fillAmount -= timefloata;
+                    speeddisplayZG.fillAmount += timefloata;
                     abbZG = 0;
                 }
                 else
@@ -1524,8 +1524,8 @@ public class Foods : MonoBehaviour
             {
                 if (abbDFG > 1)
                 {
-                    image[1].fillAmount -= (float)timefloataDFG;
-                    speeddisplayDFG.fillAmount += (float)timefloataDFG;
+                    image[1].fillAmount -= timefloataDFG;
+                    speeddisplayDFG.fillAmount += timefloataDFG;
                     abbDFG = 0;
                 }
                 else
@@ -1684,8 +1684,8 @@ public class Foods : MonoBehaviour
             {
                 if (abbCG > 1)
                 {
-                    imageCG[1].fillAmount -= (float)timefloataCG;
-                    speeddisplayCG.fillAmount += (float)timefloataCG;
+                    imageCG[1].fillAmount -= timefloataCG;
+                    speeddisplayCG.fillAmount += timefloataCG;
                     abbCG = 0;
                 }
                 else
@@ -1841,8 +1841,8 @@ public class Foods : MonoBehaviour
             {
                 if (abbZhaGuo > 1)
                 {
-                    imageZhaGuo[1].fillAmount -= (float)timefloataZhaGuo;
-                    speeddisplayZhaGuo.fillAmount += (float)timefloataZhaGuo;
+                    imageZhaGuo[1].fillAmount -= timefloataZhaGuo;
+                    speeddisplayZhaGuo.fillAmount += timefloataZhaGuo;
                     abbZhaGuo = 0;
                 }
                 else
@@ -1998,8 +1998,8 @@ public class Foods : MonoBehaviour
             {
                 if (abbTG > 1)
                 {
-                    imageTG[1].fillAmount -= (float)timefloataTG;
-                    speeddisplayTG.fillAmount += (float)timefloataTG;
+                    imageTG[1].fillAmount -= timefloataTG;
+                    speeddisplayTG.fillAmount += timefloataTG;
                     abbTG = 0;
                 }
                 else

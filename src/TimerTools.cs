@@ -40,7 +40,7 @@ public static class TimerTools
     public static string ToTiem(int second)
     {
         // Same formatting as CountDown.ToTiem: hours wrap at 24, e.g. 3725 gives "01:02:05".
-        TimeSpan timeSpan = new TimeSpan(0, 0, Convert.ToInt32(second));
+        TimeSpan timeSpan = new TimeSpan(0, 0, second);
         string Hours;
 
         if (timeSpan.Hours < 10)
