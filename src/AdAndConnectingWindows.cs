@@ -37,7 +37,7 @@ public class DoubleEarnings : PopWindow
         {
             Debug.Log("播放广告");
             RequestBindAD request = new RequestBindAD();
-            request.id = 1067;
+            request.id = InterfaceID.BINDADVERTISING;
             request.ver = "0.01";
 
             request.data = new advertTypeData();
@@ -89,7 +89,7 @@ public class Leaflet : PopWindow
         {
             Debug.Log("播放广告");
             RequestBindAD request = new RequestBindAD();
-            request.id = 1067;
+            request.id = InterfaceID.BINDADVERTISING;
             request.ver = "0.01";
 
             request.data = new advertTypeData();

@@ -302,7 +302,7 @@ public class CanteenPage : UIPage
 
         //1068广告类型
         RequestGetADData getADData = new RequestGetADData();
-        getADData.id = 1068;
+        getADData.id = InterfaceID.GETADDATA;
         getADData.ver = "0.01";
         getADData.data = new advertTypeData();
         TcpScoketControll.Instance.SendStringMessage(LitJson.JsonMapper.ToJson(getADData));

@@ -248,7 +248,7 @@ public class DecorationWindow : PopWindow
         view.adBtn.Click = (o,e)=>
         {
             RequestBindAD requestADData = new RequestBindAD();
-            requestADData.id = 1067;
+            requestADData.id = InterfaceID.BINDADVERTISING;
             requestADData.ver = "0.01";
             requestADData.data = new advertTypeData();
             requestADData.data.advertType = 3;

@@ -105,7 +105,7 @@ public class GetItemWindow : PopWindow
             Debug.Log("播放广告");
             RequestBindAD request = new RequestBindAD();// 初始化返回请求参数
 
-            request.id = 1067;
+            request.id = InterfaceID.BINDADVERTISING;
             request.ver = "0.01";
             request.data = new advertTypeData();
 

@@ -191,7 +191,7 @@ public class Guide_Battle : PopWindow
         if (!TaskManagger.Instance.GetItem)
         {
             RequestGetTaskAward request = new RequestGetTaskAward();
-            request.id = 1050;
+            request.id = InterfaceID.RECEIVE_REWARD;
             request.ver = "0.01";
             request.data = new TaskID();
             request.data.id = 10007;

@@ -228,7 +228,7 @@ public class Guide_Business : PopWindow
         if (!TaskManagger.Instance.GetItem)
         {
             RequestGetTaskAward _Data = new RequestGetTaskAward();
-            _Data.id = 1050;
+            _Data.id = InterfaceID.RECEIVE_REWARD;
             _Data.ver = "0.01";
             _Data.data = new TaskID();
             _Data.data.id = 10004;

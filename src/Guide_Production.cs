@@ -207,7 +207,7 @@ public class Guide_Production : PopWindow
         if (!TaskManagger.Instance.GetItem)
         {
             RequestGetTaskAward goodInfo = new RequestGetTaskAward();
-            goodInfo.id = 1050;
+            goodInfo.id = InterfaceID.RECEIVE_REWARD;
             goodInfo.ver = "0.01";
             goodInfo.data = new TaskID();
             goodInfo.data.id = 10002;

@@ -277,7 +277,7 @@ public class Guide_Rearing : PopWindow
         if (!TaskManagger.Instance.GetItem)
         {
             var taskAward = new RequestGetTaskAward();
-            taskAward.id = 1050;
+            taskAward.id = InterfaceID.RECEIVE_REWARD;
             taskAward.ver = "0.01";
             taskAward.data = new TaskID();
             taskAward.data.id = 10006;

@@ -112,7 +112,7 @@ public class Guide_Serving : PopWindow
         if (!TaskManagger.Instance.GetItem)
         {
             RequestGetTaskAward msg = new RequestGetTaskAward();
-            msg.id = 1050;
+            msg.id = InterfaceID.RECEIVE_REWARD;
             msg.ver = "0.01";
             msg.data = new TaskID();
             msg.data.id = 10005;

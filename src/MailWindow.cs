@@ -59,7 +59,7 @@ public class MailWindow : PopWindow
         {
             UnityEngine.Debug.Log("请求领取邮件");
             RequestGetMailAttachment request = new RequestGetMailAttachment();
-            request.id = 1059;
+            request.id = InterfaceID.GETMAILATTACHMENT;
             request.ver = "0.01";
             request.data = new MailIDs();
             request.data.ids = new List<int>();
@@ -74,7 +74,7 @@ public class MailWindow : PopWindow
         if (curmail != null)
         {
             RequestMailDelete request = new RequestMailDelete();
-            request.id = 1058;
+            request.id = InterfaceID.DELETEMAILLIST;
             request.ver = "0.01";
             request.data = new MailIDs();
             request.data.ids = new List<int>();
@@ -92,7 +92,7 @@ public class MailWindow : PopWindow
        if(receiveMailList!=null&& receiveMailList.data.pagedList.list.Count > 0)
        {
             RequestGetMailAttachment request = new RequestGetMailAttachment();
-            request.id = 1059;
+            request.id = InterfaceID.GETMAILATTACHMENT;
             request.ver = "0.01";
             request.data = new MailIDs();
             request.data.ids = new List<int>();
@@ -114,7 +114,7 @@ public class MailWindow : PopWindow
         if (receiveMailList != null && receiveMailList.data.pagedList.list.Count > 0)
         {
             RequestMailDelete request = new RequestMailDelete();
-            request.id = 1058;
+            request.id = InterfaceID.DELETEMAILLIST;
             request.ver = "0.01";
             request.data = new MailIDs();
             request.data.ids = new List<int>();
@@ -189,7 +189,7 @@ public class MailWindow : PopWindow
         item.bg.Click = (user, userAction) =>
         {
             RequestMailRead request = new RequestMailRead();
-            request.id = 1057;
+            request.id = InterfaceID.MAILREAD;
             request.ver = "0.01";
             request.data = new MailID();
             request.data.id = mail.id;

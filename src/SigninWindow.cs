@@ -47,7 +47,7 @@ public class SigninWindow : PopWindow
         view.TowBtn.Click = (o, e) =>
         {
             RequestBindAD request = new RequestBindAD();
-            request.id = 1067;
+            request.id = InterfaceID.BINDADVERTISING;
             request.ver = "0.01";
             request.data = new advertTypeData();
             request.data.advertType = 1;

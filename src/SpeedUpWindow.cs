@@ -387,7 +387,7 @@ public class SpeedUpWindow : PopWindow
                       #region 5分钟广告加速
                       Debug.Log("五分钟广告加速");
                       RequestBindAD request = new RequestBindAD();
-                      request.id = 1067;
+                      request.id = InterfaceID.BINDADVERTISING;
                       request.ver = "0.01";
                       request.data = new advertTypeData();
                       request.data.advertType = 5;

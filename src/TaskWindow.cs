@@ -35,12 +35,12 @@ public class TaskWindow : PopWindow
         {
             // Sends request 1050 carrying the displayed task's taskId. The reply is handled
             // outside this window.
-            RequestGetTaskAward requestTeam = new RequestGetTaskAward();
-            requestTeam.id = 1050;
-            requestTeam.ver = "0.01";
-            requestTeam.data = new TaskID();
-            requestTeam.data.id = Task.taskId;
-            TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(requestTeam));
+            RequestGetTaskAward request = new RequestGetTaskAward();
+            request.id = InterfaceID.RECEIVE_REWARD;
+            request.ver = "0.01";
+            request.data = new TaskID();
+            request.data.id = Task.taskId;
+            TcpScoketControll.Instance.SendStringMessage(JsonMapper.ToJson(request));
         };
     }
     class View

@@ -759,7 +759,7 @@ public class TcpScoketControll
                         break;
                     case ErrorCode.NO_ADVERT:
                         RequestAD requestAD = new RequestAD();
-                        requestAD.id = 1064;
+                        requestAD.id = InterfaceID.GETADVERTISING;
                         requestAD.ver = "0.01";
                         requestAD.data = new ADInfo();
                         Instance.SendStringMessage(JsonMapper.ToJson(requestAD));
