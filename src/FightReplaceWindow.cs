@@ -148,6 +148,8 @@ public class FightReplaceWindow : PopWindow
             }
             else
             {
+                view.confirm.forbid = true;
+                view.confirm.AutoColor = false;
                 view.confirm.Context.MainColor = 0x999999FF.ToColor();
                 view.confirm.Context.child[0].MainColor = 0x999999FF.ToColor();
             }
@@ -167,6 +169,8 @@ public class FightReplaceWindow : PopWindow
             }
             else
             {
+                view.confirm.forbid = true;
+                view.confirm.AutoColor = false;
                 view.confirm.Context.MainColor = 0x999999FF.ToColor();
                 view.confirm.Context.child[0].MainColor = 0x999999FF.ToColor();
             }
