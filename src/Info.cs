@@ -567,10 +567,9 @@ public class HarvestListItem
         set;
     }
     /// <summary>
-    /// overTime is int here but long in Data4 and ListItemItem; only values up to 2,147,483,647
-    /// fit.
+    /// overTime is a millisecond timestamp, long as in Data4 and ListItemItem.
     /// </summary>
-    public int overTime
+    public long overTime
     {
         get;
         set;
