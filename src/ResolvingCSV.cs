@@ -420,12 +420,13 @@ public class ResolvingCSV : MonoBehaviour
     }
     
     /// <summary>
-    /// Like Traversal1, but the map is rebuilt by item id. ID receives the shop id of the found
-    /// row, and Types receives its shopType.
+    /// Like Traversal1, but into its own map keyed by item id. ID receives the shop id of the
+    /// found row, and Types receives its shopType.
     /// </summary>
     public static void Traversal11(int k)
     {
         print(k);
+        Dictionary<int, CSVShOP> byItemId = new Dictionary<int, CSVShOP>();
         string[] dArr = obj1.Split('\n');
         string[] mArr = dArr[0].Split(',');
         //获取 玩家互动频道的数据
@@ -535,13 +536,12 @@ public class ResolvingCSV : MonoBehaviour
                 }
                 
             }
-            // Keyed by itemId, in the same dictionary that ReadPathShop keys by shop id. From here
-            // on both kinds of key share one map, and an item id equal to a shop id replaces the
-            // earlier entry. The k passed in is looked up as an item id.
-            csvDataDic1[cSV.itemId] = cSV;
+            // Keyed by itemId, apart from the shop-id map that ReadPathShop fills. The k passed in
+            // is looked up as an item id.
+            byItemId[cSV.itemId] = cSV;
        }
 
-        CSVShOP Cc = csvDataDic1[k];
+        CSVShOP Cc = byItemId[k];
         price = Cc.price;//价格
         ItemId = Cc.itemId;
         ID=Cc.id;
@@ -1193,7 +1193,7 @@ private void ReadPathProductionLineUp(string data)
     }
     
     /// <summary>
-    /// The keys may be shop ids or, after Traversal11 has run, item ids.
+    /// The keys are shop ids.
     /// </summary>
     public  static  CSVShOP  ShopTableDataByID(int id)
     {
