@@ -832,7 +832,7 @@ public class Foods : MonoBehaviour
             }
             else
             {
-                if (foodslocationTG > cook.DFG + 1)
+                if (foodslocationTG > cook.TG + 1)
                 {
                     print("请解锁新的厨位");
                     return;
@@ -895,7 +895,7 @@ public class Foods : MonoBehaviour
         }
         else
         {
-            if (foodslocationTG > cook.DFG + 1)
+            if (foodslocationTG > cook.TG + 1)
             {
                 print("请解锁新的厨位");
                 return;
