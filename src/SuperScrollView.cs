@@ -34,7 +34,10 @@ public class SuperScrollView : MonoBehaviour
             OnScrollMove(vec);
         });
         #region Scroller存储资源赋值   
-        // Socket1.gamearr and foodscount must be filled before this Start runs.
+        // Socket1.gamearr and foodscount must be filled before this Start runs. The cell arrays
+        // grow to four cells for each of the datasNum rows.
+        System.Array.Resize(ref aaa, Mathf.Max(aaa.Length, datasNum * 4));
+        System.Array.Resize(ref bbb, Mathf.Max(bbb.Length, datasNum * 4));
         for (int i = 0; i < Socket1.gamearr.Count; i++)
         {
             aaa[i] = Socket1.gamearr[i];
@@ -84,7 +87,7 @@ public class SuperScrollView : MonoBehaviour
             r1.anchorMin = new Vector2(0.5f, 1);
             r1.anchoredPosition = new Vector2(0, -itemHeight * currentItemCount);
 
-            // Each row reads four consecutive cells, j to j + 3, so j + 3 must stay below 100.
+            // Each row reads four consecutive cells, j to j + 3.
             item.transform.Find("2").GetComponent<Image>().sprite = aaa[j+1];
             item.transform.Find("2/Text").GetComponent<Text>().text = bbb[j + 1].ToString();
             RectTransform r2 = item.GetComponent<RectTransform>();
